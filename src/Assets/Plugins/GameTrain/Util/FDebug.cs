@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FDebug {
+    public static void Log(object msg) {
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+internal class SceneMatchPlay : SceneRoot {
+
+	
+	public SceneMatchPlay(ESceneID eSceneID) : base (eSceneID) {
+
+	}
+
+	public override void OnInit() {
+	
+	}
+
+	public override void OnTransitIn(ESceneID PreviousScene) {
+        ClientMain.PLAYMODE = _PlayMode_.PLAY_NETWORK;
+		Application.LoadLevel( (int)m_eSceneID );
+
+	}
+
+
+	public override void OnLoadingComplete() {
+
+	}
+	
+	public override void OnTransitOut() {
+
+	}
+
+	public override void OnUpdate() {
+	
+	}
+	
+	public override void OnRender() {
+	
+	}
+
+	public override void OnDestroy() {
+	
+	}
+
+	public override bool OnDisconnectNetwork () {
+		return true;
+	}
+
+	public override void OnGUI() {
+
+	}
+	
+	public override bool ReceiveProcess(byte btType, byte[] bData, EPacketOrder PacketOrder)
+	{
+
+		G2C_PROTOCOL g2cProtocol = (G2C_PROTOCOL) btType;	
+	
+		switch( g2cProtocol )
+		{
+		case G2C_PROTOCOL.G2C_ROOMMEMBERLIST:
+		default:
+		{		
+			SceneWait kScene = ClientMain.GetScene( ESceneID.EScene_Wait ) as SceneWait;
+
+			if( !kScene.ReceiveProcess( btType, bData, PacketOrder ) ) 
+			{
+				return false;
+			}
+			break;
+		}
+		}
+		NetMng.DebugMsg("Processed PacketType : " + g2cProtocol.ToString() + " " + PacketOrder.ToString() );
+		return true;
+	}
+}

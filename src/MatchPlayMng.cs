@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MatchPlayMng : MonoBehaviour
+{
+    public MatchPlayMng()
+    {
+
+    }
+}

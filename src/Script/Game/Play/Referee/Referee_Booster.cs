@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Referee_Booster : Referee
+{
+    public Referee_Booster()
+    {
+    }
+}

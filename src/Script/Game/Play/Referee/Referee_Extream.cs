@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Referee_Extream : Referee
+{
+
+    public Referee_Extream()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Referee_NoTune : Referee
+{
+    public Referee_NoTune()
+    {
+    }
+}

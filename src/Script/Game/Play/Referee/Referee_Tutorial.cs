@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+public class Referee_Tutorial : Referee
+{
+    public Referee_Tutorial()
+    {
+    }
+
+    public override bool IsFinished()
+    {
+        return ( myPlayer.IsGoal_IN() );
+    }
+}
