@@ -415,10 +415,3 @@ public enum PathType
 	PATHTYPE_MAIN	= 0,
 	PATHTYPE_EXTRA	,
 };
-
-enum CREATE_PATH_STEP
-{
-	PATHSTEP_SELECT_PATH = 0,	//path의 취향에 따라 선택
-	PATHSTEP_ADD_MAINPATH ,		//메인 path를 추가
-	PATHSTEP_ADD_EXTRAPATH ,	//새로 선택한 extra path를 추가
-};

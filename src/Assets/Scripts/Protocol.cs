@@ -904,11 +904,6 @@ public enum MSG_STATE
 
 public delegate bool delReceiveProcess(System.Byte btType, System.Byte[] bData, EPacketOrder PacketOrder);
 
-public enum PathType
-{
-    PATHTYPE_MAIN,
-    PATHTYPE_EXTRA
-}
 
 [AddComponentMenu("GUIscripts/Common/MessageBox")]
 public enum MESSAGEBOX_TYPE

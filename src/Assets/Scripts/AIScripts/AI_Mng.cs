@@ -1,14 +1,5 @@
 using UnityEngine;
 
-// BOSTER CONTROL MODE
-public enum AI_BOOSTER
-{
-    AI_UNLIMITED_ALL = 0,    
-    AI_UNLIMITED_HYPERONLY,
-    AI_UNLIMITED_NORMAL,
-    AI_UNLIMITED_NONE,
-    AI_LIMITED,
-}
 
 
 public class AI_Mng 
