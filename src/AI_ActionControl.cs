@@ -74,7 +74,7 @@ class AI_ActionControl
     }
     public void Update(int WayPointIndex)
     {
-        if (AI_Mng.GetBoosterMode() == AI_BOOSTER.AI_BASIC)
+        if (AI_Mng.GetBoosterMode() == AI_BOOSTER.AI_UNLIMITED_NONE)
         {
             if (false == m_bBackWard)
             {

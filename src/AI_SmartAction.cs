@@ -36,7 +36,7 @@ class AI_SmartAction
 
 	public void UpdateSmartAction(ref bool bBackWard, ref int BoosterKey, ref int PrevBoosterKey, int WayPointIndex)
 	{
-		if (WaitTime.WaitTimeForSecond((uint)(UIMng.PopupIndex.eAI_SMARTACTION + m_SlotIndex), 2.0f) == false)
+		if (WaitTime.WaitTimeForSecond((uint)(WaitTime.AI_SMARTACTION_ID + m_SlotIndex), 2.0f) == false)
 			return;
 		
 		switch (m_eStartActionState)

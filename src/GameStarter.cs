@@ -10,7 +10,7 @@ public class GameStarter : MonoBehaviour {
 	public bool m_AI_TestMode					= false;
 	public bool m_AIUpdateOFF					= false;
 	
-	public AI_BOOSTER m_AIBoosterMode			= AI_BOOSTER.Use_NORMAL;
+	public AI_BOOSTER m_AIBoosterMode			= AI_BOOSTER.AI_UNLIMITED_NONE;
 	public int GoalLap							= 2;
 	public int MaxLap							= 100;
 	

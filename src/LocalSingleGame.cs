@@ -50,7 +50,7 @@ public class LocalSingleGame : LocalGame
     //로딩 완료후
     protected override void UpdateLoading()
     {
-        if ((int)pSceneGame.GetGameStateStatus() > (int)GameState.GAME_CUTSCENE)
+        if ((int)pSceneGame.GetGameStateStatus() > (int)EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_START)
         {
             if (myPlayerInfo.gamePlayer.LoadDone)	//내 게임준비 완료
             {

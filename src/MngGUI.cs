@@ -129,6 +129,17 @@ public class MngGUI : MonoBehaviour {
 		DataMng.ResetStringTable();
 	}
 	
+	public enum e_FontSize
+	{
+		SIZE_24 = 24,
+		SIZE_30 = 30,
+	}
+	
+	public static Font GetFont( e_FontSize eSize )
+	{
+		return GetFont( (int)eSize );
+	}
+	
 	public static Font GetFont( int size )
 	{
 		switch(size)

@@ -21,7 +21,7 @@ public class PlayMng
 		if( m_Referee != null ) m_Referee.Update();
 		
 		SceneGame game = ClientMain.GetScene(ESceneID.EScene_Game) as SceneGame;
-		if(game.GetGameStateStatus() <= GS_ST.GAMESTATUS.GS_PLAYRACE)
+		if(game.GetGameStateStatus() <= EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY)
 		{
 			AI_Mng.Update();
 		}
@@ -207,7 +207,7 @@ public class PlayMng
 			AILevelData data = DataMng.GetAILevelTable().GetLevelData((uint)pMember.iGrade);
 			
 			TrackInfo info = DataMng.GetTrackList().GetCurrentTrackInfo();
-			AI_Mng.SetAILevel( (uint)gp.m_SlotIndex, data.Torque, data.Steer, data.HyperB, data.NormalB, info.LoadLength );
+			AI_Mng.SetAILevel( (uint)gp.m_SlotIndex, (int)data.Torque, (int)data.Steer, (int)data.HyperB, (int)data.NormalB, info.LoadLength );
 			
 			ClientMain.DebugMsg( "Slot : " + pMember.btSlotIndex + " Level : " + pMember.iGrade );
 		}
@@ -309,7 +309,7 @@ public class PlayMng
 		GamePlayer player = FindPlayerByUID( FinalRank.uiUID ) as GamePlayer;
 		if( player != null )
 		{
-			player.EndRace( (uint)FinalRank.btFinalRank, FinalRank.iMyRec );
+			player.EndRace( (int)FinalRank.btFinalRank, FinalRank.iMyRec );
 			
 			if( player.m_bMySelfPlayer )
 			{

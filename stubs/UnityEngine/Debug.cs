@@ -9,5 +9,15 @@ namespace UnityEngine
 		{
 			Console.Error.WriteLine(message);
 		}
+
+		public static void LogError(object message)
+		{
+			Console.Error.WriteLine("Error: " + message);
+		}
+
+		// There is no scene view: a debug ray is drawn nowhere.
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+		{
+		}
 	}
 }

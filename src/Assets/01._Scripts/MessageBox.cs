@@ -175,7 +175,7 @@ public class MessageBox : MonoBehaviour
 				DeleteMessageBox();
 			}
 			// 웹에서는 엔터키 처리를 Input 으로 한다
-			if(MngGUI.GUIPLATFORMTYPE == MngGUI.GUI_PLATFORM_TYPE.GUI_PLATFORM_WEB)
+			if(MngGUI.GUIPLATFORMTYPE == GUI_PLATFORMTYPE.TYPE_WEB)
 			{
 				if(Input.GetKeyUp(KeyCode.Return))
 				{

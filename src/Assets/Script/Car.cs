@@ -339,12 +339,12 @@ public class Car : Entity
 				break;
 		}
 
-		if (gamePlayer == null && (eGAME_PLAY_MODE)ClientMain.PLAYMODE == eGAME_PLAY_MODE.EGPM_SINGLE)
+		if (gamePlayer == null && ClientMain.PLAYMODE == PLAY_MODE.STAND_ALONE)
 		{
 			ActivateCar();
 		}
 
-		if ((eGAME_PLAY_MODE)ClientMain.PLAYMODE > eGAME_PLAY_MODE.EGPM_SINGLE)
+		if (ClientMain.PLAYMODE > PLAY_MODE.STAND_ALONE)
 		{
 			if (ClientMain.GetSceneMgr().GetCurSceneID() != ESceneID.EScene_Game)
 				return;
@@ -434,7 +434,7 @@ public class Car : Entity
 		if (paths != null)
 			return;
 
-		if ((eGAME_PLAY_MODE)ClientMain.PLAYMODE > eGAME_PLAY_MODE.EGPM_SINGLE)
+		if (ClientMain.PLAYMODE > PLAY_MODE.STAND_ALONE)
 		{
 			if (ClientMain.GetSceneMgr().GetCurSceneID() != ESceneID.EScene_Game)
 				return;
@@ -686,7 +686,7 @@ public class Car : Entity
 	protected virtual bool HurryUp()
 	{
 		if ((CarType != CAR_TYPE.CT_PLAYERCAR) ||
-			((eGAME_PLAY_MODE)ClientMain.PLAYMODE == eGAME_PLAY_MODE.EGPM_SINGLE) ||
+			(ClientMain.PLAYMODE == PLAY_MODE.STAND_ALONE) ||
 			(ClientMain.IsPauseClient() == true)
 			)
 		{

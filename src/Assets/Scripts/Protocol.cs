@@ -402,7 +402,15 @@ public enum	_MatchType_
 	MATCH_CAREER	= 4,
 	MATCH_IPHONE_PRORACE = 5,
 	MATCH_IPHONE_MATCH = 6,
-  MATCH_END		=	7 
+  MATCH_END		=	7,
+
+	// 다른 이름으로 쓰이는 값
+	MATCHTYPE_TEAM			= MATCH_TEAM,
+	MatchType_Team			= MATCH_TEAM,
+	MatchType_CombsTeam		= MATCH_COOP,
+	MATCH_OFFLINE_SINGLE	= MATCH_TEAM,
+	// 타임어택 방은 MATCH_INDIVIDUAL 로 만들어진다 (SceneTimeAttack)
+	MATCH_TIMEATTACK		= 8
 };
 
 /// <summary>
@@ -416,8 +424,31 @@ public enum _PlayMode_
 	PLAY_CAREER			= 3,
 	PLAY_QUICKRACE		= 4,
 	PLAY_TIMEATTACK		= 5,
-	PLAY_PRORACE		= 6
+	PLAY_PRORACE		= 6,
+
+	// ClientMain 없이 트랙만 돌리는 단독 실행
+	PLAY_PRACTICE			= PLAY_NONE,
+	PLAY_TUTORIAL			= PLAY_NONE,
+	PLAY_TUTORIAL_LESSON1	= PLAY_NONE
 };
+
+/// <summary>
+/// PLAY_MODE : _PlayMode_ 의 다른 이름
+/// </summary>
+public static class PLAY_MODE
+{
+	public const _PlayMode_ STAND_ALONE	= _PlayMode_.PLAY_NONE;
+	public const _PlayMode_ GAME_MODE	= _PlayMode_.PLAY_NONE;
+	public const _PlayMode_ MODE_BACK	= _PlayMode_.PLAY_RUNNING;	// 메뉴로 돌아간 상태
+}
+
+/// <summary>
+/// EPLAYMODE : _PlayMode_ 의 다른 이름
+/// </summary>
+public static class EPLAYMODE
+{
+	public const _PlayMode_ EPLAYMODE_STANDALONE	= _PlayMode_.PLAY_NONE;
+}
 
 /// <summary>
 /// PRORACE_TYPE

@@ -256,7 +256,7 @@ public class BoPlayerCarList
         BoUserCarVisualInfo pInfo = s_pInfoArrayList[iPositionIndex] as BoUserCarVisualInfo;
         pInfo.Copy(ref pInfoRef);
 
-        if (pInfo.m_eCarType == EnumCarGameObjectType.CART_NONE)
+        if (pInfo.m_eCarType == EnumCarGameObjectType.CAR_GO_TYPE_NONE)
         {
             pInfo.Disable();
         }

@@ -631,7 +631,7 @@ public class SceneGame : SceneRoot
                 pInfo.m_bMySelfPlayer = false;
             }
 
-            if (PlayMng.GetMatchType() == _MatchType_.MATCH_NORMAL)
+            if (PlayMng.GetMatchType() == _MatchType_.MATCH_TEAM)
             {
                 if (info.btTeam == 0)
                 {

@@ -76,7 +76,7 @@ public class AI_LevelAction
     public void Update()
     {
         // IF TEST EXCEPT
-        if ((int)ClientMain.PLAYMODE == (int)ClientMain.PLAYMODE_TYPE.TEST)
+        if ((int)ClientMain.PLAYMODE == (int)PLAY_MODE.GAME_MODE)
             return;
 
         if (!m_LevelActive)

@@ -76,7 +76,7 @@ public class LocalMatchGame : LocalGame
     }
     protected override void UpdateLoading()
     {
-		if (IsServer() && pSceneGame.GetGameStateStatus() >= UpdateGamePlayMng.eGameStatus.TIMER_READY_GOT_SYNC) {
+		if (IsServer() && pSceneGame.GetGameStateStatus() >= EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_START) {
             if( !IsInvoking( "AskCheckClientLoadDone" ) && CheckClientLoadDoneTime >= 0.0f )
             {
                 CheckClientLoadDoneTime--;
@@ -401,7 +401,7 @@ public class LocalMatchGame : LocalGame
 			if( ClientMain.GetSceneMgr().GetCurSceneID() != ESceneID.EScene_Game )
 				return ;
 				
-			if( pSceneGame.GetGameStateStatus() >= UpdateGamePlayMng.eGameStatus.TIMER_READY_GOT_SYNC )
+			if( pSceneGame.GetGameStateStatus() >= EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_START )
             {
                 SendLoadDone();
                 Debug.Log ("LocalMatchGame::RPC_AnswerCheckLoadDone SendLoadDone");

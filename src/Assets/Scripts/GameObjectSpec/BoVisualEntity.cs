@@ -266,7 +266,7 @@ public class BoVisualEntity
         //
         // 기본 차량
         //
-        if ((GetBoCarType() == CAR_TYPE.CT_PLAYER) && (eParts == EnumCarPartsType.CAR_PARTS_TYPE_BODY))
+        if ((GetBoCarType() == CAR_TYPE.CT_PLAYERCAR) && (eParts == EnumCarPartsType.CAR_PARTS_TYPE_BODY))
         {
             string strCarName = BoResourceManager.GetCarName(GetCarGoType());
             strPath = "Body/Model/" + strCarName + "_body";
@@ -353,7 +353,7 @@ public class BoVisualEntity
 
         ApplyColorToBody(ref colCar);
 
-        if (eCarType != CAR_TYPE.CT_PLAYER)
+        if (eCarType != CAR_TYPE.CT_PLAYERCAR)
         {
             GameObject pCarGo = m_pUserCar.GetCarGameObject();
             for (int i = 0; i < pCarGo.transform.GetChildCount(); i++)
@@ -366,7 +366,7 @@ public class BoVisualEntity
             }
         }
 
-        if (eCarType != CAR_TYPE.CT_PLAYER)
+        if (eCarType != CAR_TYPE.CT_PLAYERCAR)
         {
             Component[] pairComponents = GetCarGameObject().GetComponentsInChildren(typeof(BOCarCamera));
             if (pairComponents != null)
@@ -1012,7 +1012,7 @@ public class BoVisualEntity
 
     public bool IsPlayer()
     {
-        if (GetBoCarType() == CAR_TYPE.CT_PLAYER)
+        if (GetBoCarType() == CAR_TYPE.CT_PLAYERCAR)
         {
             return true;
         }

@@ -19,7 +19,7 @@ internal class SceneGarage : SceneRoot
     // Òã¸ÞÀÎ¿¡¼­ ±âÁö±ÝÀ¸·Î ÀÌµ¿ºÎ
     public override void OnTransitIn(ESceneID PreviousScene)
     {
-        NetMng.Send((byte)G2C_PROTOCOL.G2C_GETSERVERTIME);
+        NetMng.Send((byte)C2G_PROTOCOL.C2G_GETSERVERTIME);
 
         Application.LoadLevel((int)m_eSceneID);
 

@@ -118,7 +118,7 @@ internal class SceneHome : SceneRoot
 
                 GS_ST.CG_Connect Packet = new GS_ST.CG_Connect();
                 Packet.iVersion = ClientMain.GAME_VERSION;
-                NetMng.Send((byte)G2C_PROTOCOL.G2C_CONNECT, Packet);
+                NetMng.Send((byte)C2G_PROTOCOL.C2G_CONNECT, Packet);
                 break;
             }
 
@@ -190,7 +190,7 @@ internal class SceneHome : SceneRoot
                 }
                 else if (PacketOrder == EPacketOrder.EPACKET_END)
                 {
-                    NetMng.Send((byte)G2C_PROTOCOL.G2C_NORMALITEMLISTEND);
+                    NetMng.Send((byte)C2G_PROTOCOL.C2G_CARINFO);
                 }
                 else
                 {
@@ -276,7 +276,7 @@ internal class SceneHome : SceneRoot
                 {
                     GS_ST.CG_FriendUidList Packet1 = new GS_ST.CG_FriendUidList();
                     Packet1.uiUID = 0;
-                    NetMng.Send((byte)G2C_PROTOCOL.G2C_FRIENDUIDLIST, Packet1);
+                    NetMng.Send((byte)C2G_PROTOCOL.C2G_FRIENDUIDLIST, Packet1);
 
                     NetMng.Send((byte)G2C_PROTOCOL.G2C_FRIENDBLOCKLIST);
                 }
@@ -434,21 +434,21 @@ internal class SceneHome : SceneRoot
         // ·Î±×ÀÎ ÆÐÅ¶À» º¸³½´Ù.
         GS_ST.CG_Login Login = new GS_ST.CG_Login();
         Login.uiUID = oUserInfo.uiUID;
-        NetMng.Send((byte)G2C_PROTOCOL.G2C_LOGIN, Login);
+        NetMng.Send((byte)C2G_PROTOCOL.C2G_LOGIN, Login);
     }
 
     // °î¾à¼ö¸¦ ³»¸²
     public void AskForCreateNickName(string strNickName)
     {
         GS_ST.CG_NicknameCreate AskForCreateNickName = new GS_ST.CG_NicknameCreate(strNickName);
-        NetMng.Send((byte)G2C_PROTOCOL.G2C_NICKNAMECREATE, AskForCreateNickName);
+        NetMng.Send((byte)C2G_PROTOCOL.C2G_NICKNAME_CREATE, AskForCreateNickName);
     }
 
     public void AskForDeleteNickName(uint DelUID)
     {
         GS_ST.CG_NicknameDelete AskForDeleteNickName = new GS_ST.CG_NicknameDelete();
         AskForDeleteNickName.uiDeleteUID = DelUID;
-        NetMng.Send((byte)G2C_PROTOCOL.G2C_NICKNAMEDELETE, AskForDeleteNickName);
+        NetMng.Send((byte)C2G_PROTOCOL.C2G_NICKNAME_DELETE, AskForDeleteNickName);
     }
 
     // ·Î±×ÀÎ ÇÁ·Î¼¼½º

@@ -81,6 +81,6 @@ internal class SceneLoading : SceneRoot
 	// send =================================================================
 	public void SendLoadEnd()
 	{
-		NetMng.Send((byte)G2C_PROTOCOL.G2C_LOADDONE);
+		NetMng.Send((byte)C2G_PROTOCOL.C2G_LOADDONE);
 	}
 }

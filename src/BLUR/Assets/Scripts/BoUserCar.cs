@@ -257,7 +257,7 @@ public class BoUserCar
                 pObject.constantForce.enabled = false;
             }
         }
-        else if (CAR_TYPE.CT_INGAMECAR == eSetCarType)
+        else if (CAR_TYPE.CT_PLAYERCAR == eSetCarType)
         {
             ptrShadow = GetCarGameObject().transform.FindChild("blob shadow projector");
         }

@@ -116,6 +116,12 @@ public class ItemMng
         IT_CAR_PART = 10,
         IT_MAX,
         IT_ERROR,
+        IT_CAR_NORMAL = IT_CAR,   // 자동차 (판매시)
+        PART_CAR = IT_CAR,        // 자동차 (삭제시)
+    }
+    public enum enumSellType
+    {
+        CASH = (int)ItemSellType.ESellType_CASH,
     }
 
     public const int CAR_ID_START_NUM = 200000; //< 중복되면 안됨
@@ -655,7 +661,7 @@ public class ItemMng
             ResultItem.btPriceType = pBuyItem.btPriceType;
             ResultItem.iEndDay = GetEndDays(pBuyItem.btPriceType);
             ResultItem.uiItemID = CreateItemID();
-            ResultItem.uiItemIndex = (uint)pBuyItem.uiItemIndex;
+            ResultItem.uiItemIndex = (ushort)pBuyItem.uiItemIndex;
             if (item.SellType == 1)
                 ResultItem.iBM = (int)RemainCash;
         }
@@ -672,7 +678,7 @@ public class ItemMng
             ResultItem.iEndDay = GetEndDays(pBuyItem.btPriceType);
             ResultItem.uiCarItemID = CreateItemID();
             ResultItem.uiCarID = CreateCarID();
-            ResultItem.uiItemIndex = (uint)pBuyItem.uiItemIndex;
+            ResultItem.uiItemIndex = (ushort)pBuyItem.uiItemIndex;
             ResultItem.iColor = pBuyItem.iColor;
         }
         return ResultItem;
@@ -886,7 +892,7 @@ public class LevelUpReword : ResMng
     }
     public LevelUpRewordData GetNextLevelUpData()
     {
-        uint NextLevel = DataMng.m_UserInfo.GetLevel() + 1;
+        uint NextLevel = (uint)DataMng.m_UserInfo.GetLevel() + 1;
         if (NextLevel >= GetMaxLevel())//maxlevel 넘어가지 않도록 해야한다.
             NextLevel = (uint)GetMaxLevel();
 

@@ -184,7 +184,7 @@ public class BoVisualEntityManager
 		pCarVisualInfo.Copy(ref pCarVisualInfoRef);
 		pCarVisualInfo.Enable();
 
-		if( ClientMain.PLAYMODE == PLAYMODE.PLAYMODE_SP || ClientMain.GetSceneMgr().GetCurSceneID() == ESceneID.EScene_Game )
+		if( ClientMain.PLAYMODE == PLAY_MODE.STAND_ALONE || ClientMain.GetSceneMgr().GetCurSceneID() == ESceneID.EScene_Game )
 		{
 			// player 
 			if( s_iPlayerIndex == iPositionIndex )

@@ -719,7 +719,7 @@ public class ReadyGUI : MonoBehaviour
 
                     GUI.EndGroup();
                 }
-                else if (m_pRoomSlot[i].eState == RoomSlot.ERoomSlotState.ERSS_WAIT)
+                else if (m_pRoomSlot[i].eState == RoomSlot.ERoomSlotState.ERSS_OPEN)
                 {
                     GUI.BeginGroup(m_retUserGroup[i]);
                     if (GUI.Button(m_retUserButton, "Wait...", m_StyleUserNormal))

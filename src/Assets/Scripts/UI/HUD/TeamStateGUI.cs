@@ -116,7 +116,7 @@ public class TeamStateGUI : MonoBehaviour
 					GamePlayer pPlayer = m_listRank[i] as GamePlayer;
 					if(i == 0)
 					{
-						if(pPlayer.m_eTeam == E_TEAM.E_TEAM_BLUE)
+						if(pPlayer.m_eTeam == _TEAM_.TEAM_BLUE)
 						{
 							m_iBluePoint += 12;
 						}
@@ -127,7 +127,7 @@ public class TeamStateGUI : MonoBehaviour
 					}
 					else
 					{
-						if(pPlayer.m_eTeam == E_TEAM.E_TEAM_BLUE)
+						if(pPlayer.m_eTeam == _TEAM_.TEAM_BLUE)
 						{
 							m_iBluePoint += 10 - i;
 						}

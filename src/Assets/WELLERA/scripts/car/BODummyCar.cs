@@ -434,7 +434,7 @@ public class BODummyCar : DummyCar
 
         if (NetMng.IsConnected())
         {
-            if (scriptCar.CarType == CAR_TYPE.CAR_PLAYER)
+            if (scriptCar.CarType == CAR_TYPE.CT_PLAYERCAR)
             {
                 carCamera.PaintSepiaTone(true);
             }
@@ -547,7 +547,7 @@ public class BODummyCar : DummyCar
 			hyperBoosterOnSound.Play();
 		}
 
-		if(scriptCar.CarType == CAR_TYPE.CAR_PLAYER && hyperBoosterTauntSound != null)
+		if(scriptCar.CarType == CAR_TYPE.CT_PLAYERCAR && hyperBoosterTauntSound != null)
 		{
 			hyperBoosterTauntSound.Play();
 		}

@@ -343,7 +343,7 @@ public class TutorialGUI : MonoBehaviour
 
 
         //  Mac
-        if ( MngGUI.GUIPLATFORMTYPE == eGUIPlatformType.GUIPLATFORM_MAC )
+        if ( MngGUI.GUIPLATFORMTYPE == GUI_PLATFORMTYPE.TYPE_PC )
         {
             m_retControl_Key_Mac = new Rect ( 310, 140, 256, 128 );
             m_retControl_Content1_Mac = new Rect ( 256, 290, 450, 256 );

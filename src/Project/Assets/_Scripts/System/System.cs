@@ -78,6 +78,12 @@ enum C2G_PROTOCOL
 	C2G_UP_GP,
 	C2G_IPHONE_LOGIN, 
 	C2G_IPHONE_CREATEROOM,
+
+	// the same messages under the names some callers use
+	C2G_MASTER_GUID_OK		= C2G_STARTLOAD,	// the master's local game server is up (SceneReady): start loading
+	C2G_HEARTBEAT			= C2G_ALIVE,
+	C2G_QUICKJOIN			= C2G_QJOINREQ,
+	C2G_IPHONECREATEROOM	= C2G_IPHONE_CREATEROOM,
 }
 public enum ENetObjectType : byte
 {
@@ -85,6 +91,7 @@ public enum ENetObjectType : byte
     ENET_OBJ_GAMESERVER,
     ENET_OBJ_CURRENT,
     ENET_OBJ_NONE,
+    ENET_OBJ_LOGINSERVER = ENET_OBJ_LOBBY,
 }
 enum G2L_PROTOCOL
 {
@@ -225,6 +232,10 @@ enum G2C_PROTOCOL
 	G2C_UPDATE_CAREER,
 	G2C_MASTER_GUID,
 	G2C_UP_GP,
+
+	// the same messages under the names some callers use
+	G2C_GAMEFINALRESULT		= G2C_FINALRESULT,
+	G2C_GAMEENDGAME			= G2C_ENDGAME,
 }
 public enum EnergyType
 {
@@ -258,6 +269,12 @@ public enum CareerTreeType
 	TreeType_Normal,
 	TreeType_TripleDash,
 	TreeType_GrandPrix,
+	Type_BossBattle,
+	TreeType_End,
+
+	// 다른 이름으로 쓰이는 값
+	TreeType_Basic	= TreeType_Normal,
+	TreeType_Grand	= TreeType_GrandPrix,
 }
 public enum CAREER_MODE
 {
@@ -290,6 +307,7 @@ public enum EGAME_STAGE_STATUS
 }
 public enum ESceneID
 {
+    EScene_None = -1,
     EScene_Init,
     EScene_Logo,
     EScene_Home, 
@@ -408,6 +426,12 @@ public enum GameProcess
 	Finish,
 	End,
 }
+public enum _COUNT_
+{
+	C_FAIL		= 1,		// 모두 골인하면 바로 결과
+	C_COUNT		= 4,		// 출발 카운트 (LocalGame.MAX_START_COUNT)
+	C_RESULT	= 9,		// 1등 골인 후 결과까지 (LocalGame.ALL_LOAD_DONE_DELAY)
+}
 public enum Handle_Type
 {
 	AType = 0,			// 오버스티어
@@ -517,6 +541,10 @@ public enum EnumCarGameObjectType
 	CAR_GO_TYPE_SGCAR03,
 	CAR_GO_TYPE_SAPCAR03,
 	CAR_GO_TYPE_MHCAR03,
+
+	// 다른 이름으로 쓰이는 값
+	CAR_GAME_OBJECT_TYPE_MY_CAR	= CAR_GO_TYPE_NONE,		// 지금 고른 내 차 (ShopStarter.ChangeCar(0))
+	CAR_GAME_OBJECT_TYPE_VATACK	= CAR_GO_TYPE_SAPCAR01,
 }
 [AddComponentMenu("GUIscripts/MngGUI")]
 public enum GUI_PLATFORMTYPE
@@ -524,13 +552,26 @@ public enum GUI_PLATFORMTYPE
 	//Window 
 	TYPE_PC,
 	//Mobile
-	TYPE_MOBILE
+	TYPE_MOBILE,
+	//Web
+	TYPE_WEB,
+
+	// 다른 이름으로 쓰이는 값 (윈도우)
+	TYPE_DESKTOP	= TYPE_PC,
+	TYPE_NORMAL		= TYPE_PC,
+	TYPE_PLAYER		= TYPE_PC,
 }
 public enum EPacketOrder
 {
 	EPACKET_START,
 	EPACKET_NORMAL,
-	EPACKET_END
+	EPACKET_END,
+
+	// the start of a multi packet (no data) under the names its handlers use
+	EPACKET_FIRST	= EPACKET_START,
+	EPACKET_NONE	= EPACKET_START,
+	EPACKET_ALL		= EPACKET_START,
+	EPACKET_FAIL	= EPACKET_START,
 }
 public enum EnumVisualEntityState
 {
@@ -555,6 +596,17 @@ public enum EnumCarPartsType
 	CAR_PARTS_TYPE_BACK,
 	CAR_PARTS_TYPE_SIDE,
 	CAR_PARTS_TYPE_TIRE,
+}
+// 정비 부품, 코스튬의 BoUserCarVisualInfo.m_uPartsIndexArray 자리.
+// 이 게임의 부품 칸(EnumCarPartsType)에는 따로 없어 바디 칸을 쓴다. (바디 칸은 늘 0 : Util.FillDataToBoUserCarInfo)
+public enum EBODY_PARTS_TYPE
+{
+	EBODY_PARTS_ENGINE			= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
+	EBODY_PARTS_ENGCOVER		= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
+	EBODY_PARTS_GUARD_BAR		= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
+	EBODY_PARTS_COSTUME_OUTTER	= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
+	EBODY_PARTS_COSTUME_INNER	= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
+	EBODY_PARTS_NUMBERING_FONT	= (int)EnumCarPartsType.CAR_PARTS_TYPE_BODY,
 }
 public enum HyperBoosterState
 {

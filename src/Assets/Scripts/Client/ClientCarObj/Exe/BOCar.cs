@@ -1954,7 +1954,7 @@ public class BOCar : Car
     MiniMap m_pMiniMap = null;
     private void UpdateMiniMap()
     {
-        if (ClientMain.PLAYMODE > MainMenu.ePlayMode.Tutorial && ClientMain.GetSceneMgr().GetCurSceneID() != ESceneID.EScene_Game)
+        if (ClientMain.PLAYMODE > _PlayMode_.PLAY_TUTORIAL && ClientMain.GetSceneMgr().GetCurSceneID() != ESceneID.EScene_Game)
         {
             return;
         }

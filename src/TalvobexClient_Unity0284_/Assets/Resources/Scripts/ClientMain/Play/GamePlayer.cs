@@ -283,7 +283,7 @@ public class GamePlayer
     public void GoalIn()
     {
         SceneGame Scene = ClientMain.GetScene(ESceneID.EScene_Game) as SceneGame;
-        if ((int)Scene.GetGameStateStatus() < (int)GameState_Status.EGame_Goal)
+        if ((int)Scene.GetGameStateStatus() < (int)EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END)
         {
             Scene.PlayerGoalIn((int)m_PlayerUID);
         }
@@ -313,7 +313,7 @@ public class GamePlayer
                         }
                         break;
                 }
-                if ((int)Scene.GetGameStateStatus() < (int)GameState_Status.EGame_Goal)
+                if ((int)Scene.GetGameStateStatus() < (int)EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END)
                 {
                     Scene.PlayerPickUpItem((int)m_PlayerUID, (int)itemtype);
                 }

@@ -1,0 +1,165 @@
+// The start program's level loader and prefab registry: the part of Unity's scene files and prefabs that the game's
+// code looks up by name. No art, and no positions beyond those the code reads.
+using System;
+using UnityEngine;
+
+public static class Levels
+{
+	// The car tokens whose prefabs BoResourceManager.AutoLoad asks for.
+	static readonly string[] CARS = { "EWCAR01", "EWCAR02", "EWCAR03", "SAPCAR01", "SAPCAR02" };
+	static readonly string[] CAR_PREFABS = { "play", "pc", "LOD_1_normal", "LOD_1_hyper", "LOD_2_normal" };
+
+	public static void Install()
+	{
+		Player.LevelLoader = Load;
+	}
+
+	// After level 0 has woken (DataMng.Init has read the tables): the part prefabs named by the item table (CarItem/<CAR>/<item name>, with the rear wheel and right wing twins).
+	public static void RegisterParts()
+	{
+		foreach (object o in DataMng.GetItemMng().GetAllItemList().GetValueCollection())
+		{
+			ItemMng.ItemData item = o as ItemMng.ItemData;
+			int cut = item.Name.IndexOf('_');
+			if (item.ItemType != (byte)ItemMng.ITEMTYPE.IT_CAR_PART || cut < 0)
+				continue;
+			string car = item.Name.Substring(0, cut);
+			foreach (string name in new string[] { item.Name, item.Name.Replace("front", "rear"), item.Name.Replace("_L", "_R") })
+			{
+				GameObject part = Make(name, typeof(MeshRenderer));
+				Child(part, car + "_tire", typeof(MeshRenderer));
+				Player.RegisterPrefab("CarItem/" + car + "/" + name, part);
+			}
+		}
+	}
+
+	static void Load(int level)
+	{
+		switch (level)
+		{
+			case 0:
+				// Built while the level loads, so that no Awake runs on a prefab.
+				foreach (string car in CARS)
+				{
+					GameObject prefab = Car(car);
+					foreach (string kind in CAR_PREFABS)
+						Player.RegisterPrefab("Car/" + car + "/" + car + "CarPrefab_" + kind, prefab);
+				}
+				Make("ClientMain", typeof(ClientMain), typeof(MngGUI), typeof(LocalNetMng));
+				UnityEngine.Object.DontDestroyOnLoad(Make("LocalGame"));
+				break;
+			case 1: Make("LogoGUI", typeof(LogoGUI)); break;
+			case 2: Make("HomeStarter", typeof(HomeStarter)); Make("HomeGUI", typeof(HomeGUI)); Make("Carpoint"); break;
+			case 3: Make("MatchPlayGUI", typeof(MatchPlayGUI)); break;
+			case 4:
+				Make("GarageStarter", typeof(GarageStarter));
+				Make("GarageGUI", typeof(GarageGUI), typeof(TechTreeGUI));
+				Make("Carpoint");
+				Camera("Main Camera");
+				Make("Part_Camera", typeof(Camera));
+				for (int i = 1; i <= 3; ++i)
+					Make("garage_01_f_rotate_all_0" + i);
+				break;
+			case 5: Make("WaitGUI", typeof(WaitGUI)); break;
+			case 6: Make("ReadyStarter", typeof(ReadyStarter)); Make("ReadyGUI", typeof(ReadyGUI)); break;
+			case 7: Make("LoadingGUI", typeof(LoadingGUI)); break;
+			case 10:
+				Make("ShopStarter", typeof(ShopStarter));
+				Camera("Car Camera");
+				Child(Child(Make("Ani Object"), "Shop_cylinder_all_L", typeof(Animation)), "car_position");
+				break;
+			case 11: Make("CareerStarter", typeof(CareerStarter)); Make("CareerGUI", typeof(CareerGUI)); Make("Carpoint"); break;
+			case 12: Make("Starter", typeof(NewUserStarter)); Make("NewUserGUI", typeof(NewUserGUI)); Make("Carpoint"); break;
+			case 13: Make("QuickRaceGUI", typeof(QuickRaceGUI)); break;
+			case 14: Make("TimeAttackStarter", typeof(TimeAttackStarter)); Make("TimeAttackGUI", typeof(TimeAttackGUI)); Make("Carpoint"); break;
+			case 15: Make("AchievementGUI", typeof(AchievementGUI)); break;
+			case 16: Make("OptionGUI", typeof(OptionGUI)); break;
+			case 17: Make("ProfileGUI", typeof(ProfileGUI)); break;
+			case 18: Make("ProRaceGUI", typeof(ProRaceGUI)); break;
+			case 19: Make("PremiumGUI", typeof(PremiumGUI)); break;
+			default:
+				if (level > 20)
+					Track();
+				break;
+		}
+	}
+
+	// A track level: a closed ring of waypoints (radius 120), four start points on it, and the objects the race looks up.
+	static void Track()
+	{
+		const int POINTS = 24;
+		const float RADIUS = 120f;
+		GameObject path = Make("waypoint_00");
+		for (int i = 0; i < POINTS; ++i)
+		{
+			float a = 2f * Mathf.PI * i / POINTS;
+			Child(path, string.Format("wp{0:00}", i), typeof(MeshRenderer)).transform.position = new Vector3(RADIUS * Mathf.Sin(a), 0f, RADIUS * Mathf.Cos(a) - RADIUS);
+		}
+		for (int i = 0; i < 4; ++i)
+		{
+			GameObject start = Make("StartPoint" + i, typeof(MeshRenderer));
+			start.transform.position = new Vector3(-2f - 3f * i, 0f, (i % 2) * 2f);
+			start.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		}
+		Make("deadzone");
+		Make("Counter", typeof(Counter));
+		Make("PlayGUI", typeof(PlayGUI));
+		Make("ItemManager", typeof(ItemManager));
+		Child(Make("MiniMapObject"), "MiniMap", typeof(Camera), typeof(MiniMap));
+		Camera("Main Camera").AddComponent(typeof(AudioListener));
+	}
+
+	// A car prefab: what the race and show-room code dereferences (notes/race.md), no art.
+	static GameObject Car(string car)
+	{
+		GameObject root = Make(car, typeof(Rigidbody), typeof(BoxCollider));
+		Child(Child(Child(root, "Body"), "Model", typeof(Animation)), car + "_body", typeof(MeshRenderer));
+		foreach (string item in new string[] { "front", "back", "side", "wing", "tire" })
+			Child(root.transform.Find("Body").gameObject, "Item_" + item);
+		Child(root, "blob shadow projector", typeof(Projector));
+		Child(root, "Collider", typeof(BoxCollider), typeof(CarCollider));
+		string[] graphics = { "FLWheel", "FRWheel", "BLWheel", "BRWheel" };
+		Vector3[] places = { new Vector3(-0.8f, 0f, 1.3f), new Vector3(0.8f, 0f, 1.3f), new Vector3(-0.8f, 0f, -1.3f), new Vector3(0.8f, 0f, -1.3f) };
+		Transform[] wheels = new Transform[4];
+		for (int i = 0; i < 4; ++i)
+		{
+			GameObject graphic = Child(root, graphics[i]);
+			graphic.transform.localPosition = places[i];
+			Child(graphic, car + "_tire", typeof(MeshRenderer));
+			GameObject wheel = Child(root, "wheel" + graphics[i].Substring(0, 2), typeof(BOWheel));
+			wheel.transform.localPosition = places[i];
+			((BOWheel)wheel.GetComponent(typeof(BOWheel))).graphic = graphic.transform;
+			wheels[i] = wheel.transform;
+		}
+		root.AddComponent(typeof(BODummyCar));
+		BOCar bo = (BOCar)root.AddComponent(typeof(BOCar));
+		bo.wheelFL = wheels[0];
+		bo.wheelFR = wheels[1];
+		bo.wheelBL = wheels[2];
+		bo.wheelBR = wheels[3];
+		root.AddComponent(typeof(BOCarCamera));
+		return root;
+	}
+
+	static GameObject Camera(string name)
+	{
+		GameObject go = Make(name, typeof(UnityEngine.Camera));
+		go.tag = "MainCamera";
+		return go;
+	}
+
+	static GameObject Make(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Make(name, components);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+}

@@ -1,0 +1,91 @@
+// The start program: does the host's part that Unity's player and scene files did. It builds level 0, hands the
+// engine stand-in a level loader (Levels.cs), then runs frames and reads commands from standard input, one a line:
+//   frames N | tap X Y | key NAME | hold NAME N | text STRING | screen | quit
+using System;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+public static class Start
+{
+	public static void Main(string[] args)
+	{
+		Levels.Install();
+		Application.LoadLevel(0);
+		Run(1);
+		Levels.RegisterParts();
+		string line;
+		while (!Player.Quit && (line = Console.ReadLine()) != null)
+		{
+			string[] word = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (word.Length == 0 || word[0].StartsWith("#"))
+				continue;
+			string rest = word.Length > 1 ? word[1] : "";
+			switch (word[0])
+			{
+				case "frames":
+					Run(int.Parse(rest));
+					break;
+				case "tap":
+					string[] xy = rest.Split(' ');
+					Player.TouchDown(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+					Run(1);
+					Player.TouchUp();
+					Run(1);
+					break;
+				case "key":
+					Hold(rest, 1);
+					break;
+				case "hold":
+					string[] kn = rest.Split(' ');
+					Hold(kn[0], int.Parse(kn[1]));
+					break;
+				case "text":
+					Player.TypeText(rest);
+					Run(1);
+					break;
+				case "screen":
+					PrintScreen();
+					break;
+				case "quit":
+					return;
+				default:
+					Console.WriteLine("? " + line);
+					break;
+			}
+		}
+	}
+
+	// N frames, paced in real time so that the game's wall-clock waits pass.
+	static void Run(int frames)
+	{
+		for (int i = 0; i < frames && !Player.Quit; ++i)
+		{
+			Player.Frame();
+			Thread.Sleep((int)(Player.FrameTime * 1000f));
+		}
+	}
+
+	static void Hold(string name, int frames)
+	{
+		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		Player.KeyDown(key);
+		Run(frames);
+		Player.KeyUp(key);
+		Run(1);
+	}
+
+	// What the last frame drew: one line per GUI call.
+	static void PrintScreen()
+	{
+		Console.WriteLine("--- screen (level " + Application.loadedLevel + ") ---");
+		foreach (GUIRecord r in Player.Drawn)
+		{
+			string text = string.IsNullOrEmpty(r.Text) ? "" : " \"" + r.Text.Replace("\n", "\\n") + "\"";
+			string image = string.IsNullOrEmpty(r.Image) ? "" : " [" + r.Image + "]";
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0,-10} {1,4:0} {2,4:0} {3,4:0}x{4,-4:0}{5}{6}",
+				r.Kind, r.Rect.x, r.Rect.y, r.Rect.width, r.Rect.height, text, image));
+		}
+		Console.WriteLine("---");
+	}
+}

@@ -1,0 +1,218 @@
+// A plain stand-in for the Unity engine: the player loop and its host side (levels, frames, input, what was drawn).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Player
+	{
+		// Called by Application.LoadLevel / LoadLevelAdditive with the level index: the host creates that level's objects.
+		public static Action<int> LevelLoader;
+		// The name of a level index (Application.loadedLevelName); optional.
+		public static Func<int, string> LevelName;
+		// What the last frame's OnGUI calls drew.
+		public static List<GUIRecord> Drawn = new List<GUIRecord>();
+		// Set by Application.Quit.
+		public static bool Quit;
+		// The game time one frame takes (before Time.timeScale).
+		public static float FrameTime = 1f / 30f;
+
+		internal class PendingInvoke
+		{
+			public MonoBehaviour Target;
+			public string Method;
+			public float Time;
+		}
+
+		internal static List<GameObject> s_Objects = new List<GameObject>();
+		internal static List<Object> s_DestroyQueue = new List<Object>();
+		internal static List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
+		internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
+		static Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
+		static float s_FixedTimeLeft;
+
+		// A prefab leaves the scene (it no longer updates, is found or is destroyed by a level load);
+		// Resources.Load(resourcePath) returns it and Instantiate copies it into the scene.
+		public static void RegisterPrefab(string resourcePath, GameObject prefab)
+		{
+			TakeOutOfScene(prefab);
+			s_Prefabs[resourcePath] = prefab;
+		}
+		static void TakeOutOfScene(GameObject go)
+		{
+			go.m_InScene = false;
+			s_Objects.Remove(go);
+			foreach (Transform child in go.transform.m_Children)
+				TakeOutOfScene(child.gameObject);
+		}
+		internal static GameObject FindPrefab(string resourcePath)
+		{
+			GameObject prefab;
+			return s_Prefabs.TryGetValue(resourcePath, out prefab) ? prefab : null;
+		}
+
+		public static void TouchDown(float x, float y) { Input.s_Pending.Add(new Input.Pending { Touch = true, Down = true, Position = new Vector2(x, Screen.height - y) }); }
+		public static void TouchUp() { Input.s_Pending.Add(new Input.Pending { Touch = true }); }
+		public static void KeyDown(KeyCode key) { Input.s_Pending.Add(new Input.Pending { Key = key, Down = true }); }
+		public static void KeyUp(KeyCode key) { Input.s_Pending.Add(new Input.Pending { Key = key }); }
+		public static void TypeText(string text) { Input.s_PendingText += text; }
+
+		// One frame: level load, input, Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, destroys; then time goes on.
+		public static void Frame()
+		{
+			Application.CompleteLevelLoad();
+			Input.NextFrame();
+			foreach (MonoBehaviour mb in Behaviours())
+				if (!mb.m_Started && mb.m_Awoken)
+				{
+					mb.m_Started = true;
+					IEnumerator routine = Send(mb, "Start") as IEnumerator;
+					if (routine != null)
+						mb.StartCoroutine(routine);
+				}
+			s_FixedTimeLeft += Time.deltaTime;
+			while (Time.fixedDeltaTime > 0f && s_FixedTimeLeft >= Time.fixedDeltaTime * 0.999f)
+			{
+				s_FixedTimeLeft -= Time.fixedDeltaTime;
+				foreach (MonoBehaviour mb in Behaviours())
+					if (mb.m_Started)
+						Send(mb, "FixedUpdate");
+				foreach (GameObject go in s_Objects.ToArray())
+				{
+					Rigidbody body = go.m_Active ? go.GetComponent<Rigidbody>() : null;
+					if (body != null)
+						body.Step(Time.fixedDeltaTime);
+				}
+			}
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.m_Started)
+					Send(mb, "Update");
+			foreach (Coroutine co in s_Coroutines.ToArray())
+				if (co.m_Owner.gameObject.m_Active)
+					co.Resume();
+			foreach (PendingInvoke i in s_Invokes.ToArray())
+				if (i.Time <= Time.time && s_Invokes.Remove(i))
+					Send(i.Target, i.Method);
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.m_Started)
+					Send(mb, "LateUpdate");
+			GUIState.BeginFrame();
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.m_Started)
+					Send(mb, "OnGUI");
+			Drawn = GUIState.Drawn;
+			while (s_DestroyQueue.Count > 0)
+			{
+				Object o = s_DestroyQueue[0];
+				s_DestroyQueue.RemoveAt(0);
+				o.EngineDestroy();
+			}
+			Time.Advance(FrameTime);
+		}
+
+		// Destroys every object and resets the clock, input and level state.
+		public static void Reset()
+		{
+			foreach (GameObject go in s_Objects.ToArray())
+				if (go.transform.m_Parent == null)
+					go.EngineDestroy();
+			s_Objects.Clear();
+			s_DestroyQueue.Clear();
+			s_Invokes.Clear();
+			s_Coroutines.Clear();
+			s_Prefabs.Clear();
+			s_FixedTimeLeft = 0f;
+			Drawn = new List<GUIRecord>();
+			Quit = false;
+			Time.Reset();
+			Input.Reset();
+			Application.Reset();
+			GUIState.Reset();
+		}
+
+		// The live, active, enabled behaviours, in creation order.
+		static List<MonoBehaviour> Behaviours()
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (GameObject go in s_Objects.ToArray())
+				if (go.m_Active && !go.m_Destroyed)
+					foreach (Component c in go.m_Components)
+						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled)
+							list.Add((MonoBehaviour)c);
+			return list;
+		}
+
+		// Stops the coroutines of an object's behaviours, or of one behaviour.
+		internal static void StopCoroutines(GameObject owner, MonoBehaviour behaviour)
+		{
+			foreach (Coroutine co in s_Coroutines.ToArray())
+				if ((object)co.m_Owner.m_GameObject == owner || (object)co.m_Owner == behaviour)
+					co.Stop();
+		}
+
+		// Calls a script's message by name (any visibility, no argument); an exception is written out and the loop goes on.
+		internal static object Send(Component target, string method)
+		{
+			if (target.m_Destroyed || (target is MonoBehaviour && target.m_GameObject.m_Destroyed))
+				return null;
+			MethodInfo m = FindMethod(target.GetType(), method);
+			if (m == null)
+				return null;
+			try
+			{
+				return m.Invoke(target, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Report(e.InnerException);
+				return null;
+			}
+		}
+
+		static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+		static MethodInfo FindMethod(Type type, string name)
+		{
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			MethodInfo found;
+			if (s_Methods.TryGetValue(key, out found))
+				return found;
+			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == name && m.GetParameters().Length == 0)
+					{
+						found = m;
+						break;
+					}
+			s_Methods[key] = found;
+			return found;
+		}
+
+		internal static void Report(Exception e)
+		{
+			Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+		}
+
+		// A type by its name, from the loaded assemblies.
+		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		internal static Type FindType(string name)
+		{
+			Type found;
+			if (s_Types.TryGetValue(name, out found))
+				return found;
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = a.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { types = e.Types; }
+				foreach (Type t in types)
+					if (t != null && found == null && (t.Name == name || t.FullName == name))
+						found = t;
+			}
+			if (found != null)
+				s_Types[name] = found;
+			return found;
+		}
+	}
+}
