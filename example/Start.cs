@@ -1,8 +1,11 @@
 // The start program: does the host's part that Unity's player and scene files did. It builds level 0, hands the
 // engine stand-in a level loader (Levels.cs), then runs frames and reads commands from standard input, one a line:
 //   frames N | tap X Y | key NAME | hold NAME N | text STRING | screen | quit
+// and, for what no menu reaches: scene NAME (a scene transit, e.g. scene Premium) and
+// call METHOD ARGS... (a public call of the current scene, e.g. call AskForBuyItem 1001 0).
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -44,6 +47,14 @@ public static class Start
 					Player.TypeText(rest);
 					Run(1);
 					break;
+				case "scene":
+					ClientMain.PushTransitScene((ESceneID)Enum.Parse(typeof(ESceneID), "EScene_" + rest, true));
+					Run(1);
+					break;
+				case "call":
+					Call(rest.Split(' '));
+					Run(1);
+					break;
 				case "screen":
 					PrintScreen();
 					break;
@@ -73,6 +84,27 @@ public static class Start
 		Run(frames);
 		Player.KeyUp(key);
 		Run(1);
+	}
+
+	// A public method of the current scene, its arguments converted from text; prints what it returns.
+	static void Call(string[] words)
+	{
+		object scene = ClientMain.GetSceneMgr().GetCurrentScene();
+		foreach (MethodInfo m in scene.GetType().GetMethods())
+		{
+			ParameterInfo[] p = m.GetParameters();
+			if (m.Name != words[0] || p.Length != words.Length - 1)
+				continue;
+			object[] args = new object[p.Length];
+			for (int i = 0; i < p.Length; ++i)
+			{
+				Type t = p[i].ParameterType.IsByRef ? p[i].ParameterType.GetElementType() : p[i].ParameterType;
+				args[i] = t.IsEnum ? Enum.Parse(t, words[i + 1]) : Convert.ChangeType(words[i + 1], t, CultureInfo.InvariantCulture);
+			}
+			Console.WriteLine(words[0] + " -> " + m.Invoke(scene, args));
+			return;
+		}
+		Console.WriteLine("? no " + words[0] + " with " + (words.Length - 1) + " arguments on " + scene.GetType().Name);
 	}
 
 	// What the last frame drew: one line per GUI call.

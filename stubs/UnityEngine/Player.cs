@@ -194,14 +194,14 @@ namespace UnityEngine
 			Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
-		// A type by its name, from the loaded assemblies.
+		// A type by its name, from the assemblies loaded beside the engine.
 		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		internal static Type FindType(string name)
 		{
 			Type found;
 			if (s_Types.TryGetValue(name, out found))
 				return found;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Player).Assembly).Assemblies)
 			{
 				Type[] types;
 				try { types = a.GetTypes(); }
