@@ -38,120 +38,22 @@ namespace GS_ST
 	}
 
 	// -----------------------------------------------------------------------------
-	// User Data (saved as they are : LocalUserData, twins in LocalUserData_V1_3 / V1_2)
+	// User Data : the current save layout (LocalUserData_V1_3; items as in V1_2)
 	// -----------------------------------------------------------------------------
-	[StructLayout(LayoutKind.Sequential, Pack = 1)]
-	public class EfUserCommonInfo
+	public class EfUserCommonInfo : EfUserCommonInfo_V1_3
 	{
-		public uint uiUID;
-		
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=31)]
-		public byte[] sNickname = new byte[31];
-		
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=11)]
-		public byte[] sPassword = new byte[11];
-		
-		public int		iBP;
-		public int		iBM;		
-		public byte	btCarType;			
-		public uint		uiCarID;
-		public byte	btDriverType;			
-		public uint		iDriverID;
-		public ushort	uiGrade;
-		public ushort	uiClubIndex;
-		public int		iClubPoint;	
-		public byte	bResult;
-		public ushort	uiTechnicalPoint;	
-		public uint		uiCash;	
-		public byte 	btMachineType;
-		
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=10)]
-		public byte[] OwnPackageItem = new byte[10];
-		
-		public void SetLevelUp()
-		{
-			++uiGrade;
-		}
-		
-		public ushort GetLevel()
-		{
-			if(uiGrade + 1 >= 55)
-				return 55;
-			else 
-				return (ushort)(uiGrade + 1);
-		}
-		
-		public bool IsHavingPackageItem(int Index)
-		{
-			foreach(int i in OwnPackageItem)
-			{
-				if(i == Index)
-					return true;
-			}
-			return false;
-		}
-		
-		public bool BuyPackageItem(byte Index)
-		{
-			for(int i = 0; i < OwnPackageItem.Length; ++i)
-			{
-				if(OwnPackageItem[i] == 0) {
-					OwnPackageItem[i] = Index;
-					return true;
-				}
-			}
-			return false;
-		}
 	}
 
-	[StructLayout(LayoutKind.Sequential, Pack = 1)]
-	public class GC_CareerInfo
+	public class GC_CareerInfo : GC_CareerInfo_V1_3
 	{
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=100)]
-		public byte[] btMedalInfo = new byte[100]; 
 	}
 
-	[StructLayout(LayoutKind.Sequential, Pack = 1)]
-	public class EfCarInfo
+	public class EfCarInfo : EfCarInfo_V1_3
 	{
-		public uint		uiCarID;
-		public uint		uiUID;
-		public uint		uiCarItemID;
-		public ushort	uiDecal;
-		public ushort	uiSticker1;
-		public ushort	uiSticker2;
-		public ushort	uiSticker3;
-		public ushort	uiSticker4;
-		public int		iRelationship;
-		public uint		uiFrontBumper;
-		public uint		uiRearBumper;
-		public uint		uiSideSkirt;
-		public uint		uiWing;
-		public uint		uiWheel;
-		
-		public int		iColor;
-		public int		iTuneColor;
-		
-		public uint		uiTire;
-		public uint		uiSpecialRare;	
-		public uint		uiTuneUp1;
-		public uint		uiTuneUp2;
-		public uint		uiTuneUp3;
-		public uint		uiTuneUp4;
-		public uint		uiTuneUp5;
-		public uint		uiTuneUp6;
-		
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=19)]
-		public byte[] sSkillInfo = new byte[19];	
 	}
 
-	[StructLayout(LayoutKind.Sequential, Pack = 1)]
-	public class EfNormalItemInfo
+	public class EfNormalItemInfo : EfNormalItemInfo_V1_2
 	{
-		public uint		uiItemID;
-		public uint		uiUID;
-		public ushort	uiItemIndex;
-		public long		iEndDay;	
 	}
 
 	//Car look of a room member
@@ -1025,33 +927,11 @@ namespace GS_ST
 		public float	hyperMaxLimitSpeed;
 	}
 
+	//The car info of an AI racer
 	[StructLayout(LayoutKind.Sequential, Pack = 1)]
-	public class GC_RaceAiInfo
+	public class GC_RaceAiInfo : GC_RaceCarInfo
 	{
 		public uint		uiAiID;
-		public float	minSteeringAngle;
-		public float	maxSteeringAngle;
-		public float	highSpeed;
-		public float	motorDrag;
-		public float	maxAcceleration;
-		public float	maxMotorSpeed;
-		public float	maxLimitSpeed;
-		public float	BrakeSpeed;
-		public float	FrontSideSlip;
-		public float	BackSideSlip;
-		public float	driftStartTime;
-		public float	driftEndTime;
-		public float	respawnTime;
-		public float	normalBoosterGageInc;
-		public float	normalBoosterGageDec;
-		public float	normalMaxAcceleration;
-		public float	normalMaxMotorSpeed;
-		public float	normalMaxLimitSpeed;
-		public float	hyperBoosterInitDec;
-		public float	hyperBoosterGageDec;
-		public float	hyperMaxAcceleration;
-		public float	hyperMaxMotorSpeed;
-		public float	hyperMaxLimitSpeed;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 1)]
