@@ -33,18 +33,48 @@ public static class Levels
 		}
 	}
 
+	// The car prefabs; built while a level loads, so that no Awake runs on a prefab.
+	static void RegisterCars()
+	{
+		foreach (string car in CARS)
+		{
+			GameObject prefab = Car(car);
+			foreach (string kind in CAR_PREFABS)
+				Player.RegisterPrefab("Car/" + car + "/" + car + "CarPrefab_" + kind, kind.StartsWith("LOD") ? Lod(car, kind == "LOD_1_normal") : prefab);
+		}
+	}
+
+	// The track harness (start argument `track N`): track N's level also holds "GameStarter", as a test scene that runs
+	// without level 0 (ClientMain never runs, so ClientMain.PLAYMODE stays PLAY_NONE, GameStarter's PLAY_MODE.GAME_MODE).
+	// The part prefabs come from the item table, read here as no ClientMain reads it first.
+	static bool GameStarterTrack;
+
+	public static void StartTrack(int track)
+	{
+		DataMng.Init();
+		RegisterParts();
+		GameStarterTrack = true;
+		Application.LoadLevel(20 + track);
+	}
+
+	// GameStarter with the inspector values of such a scene: the AI test mode (the player's car driven by the AI, laps
+	// counted and reported) with the AI cars on; the AI cars are cars the resource manager loads (its SGCAR02 default isn't).
+	static void TrackGameStarter()
+	{
+		RegisterCars();
+		GameStarter starter = (GameStarter)Make("GameStarter", typeof(GameStarter)).GetComponent(typeof(GameStarter));
+		starter.m_AI_TestMode = true;
+		starter.m_AIEnable = true;
+		for (int i = 0; i < starter.m_AICarType.Length; ++i)
+			starter.m_AICarType[i] = EnumCarGameObjectType.CAR_GO_TYPE_EWCAR01;
+	}
+
 	static void Load(int level)
 	{
 		switch (level)
 		{
 			case 0:
-				// Built while the level loads, so that no Awake runs on a prefab.
-				foreach (string car in CARS)
-				{
-					GameObject prefab = Car(car);
-					foreach (string kind in CAR_PREFABS)
-						Player.RegisterPrefab("Car/" + car + "/" + car + "CarPrefab_" + kind, prefab);
-				}
+				RegisterCars();
 				Make("ClientMain", typeof(ClientMain), typeof(MngGUI), typeof(LocalNetMng));
 				UnityEngine.Object.DontDestroyOnLoad(Make("LocalGame"));
 				break;
@@ -56,12 +86,15 @@ public static class Levels
 				Make("GarageGUI", typeof(GarageGUI), typeof(TechTreeGUI));
 				Make("Carpoint");
 				Camera("Main Camera");
-				Make("Part_Camera", typeof(Camera));
+				// The part views GarageGUI turns on by name, and the camera each rotating piece animates ("Take 001").
+				GameObject views = Make("Part_Camera", typeof(Camera));
+				foreach (string view in new string[] { "back", "front", "side", "wheel" })
+					Child(views, "Camera_" + view, typeof(Camera));
 				for (int i = 1; i <= 3; ++i)
-					Make("garage_01_f_rotate_all_0" + i);
+					((Animation)Child(Make("garage_01_f_rotate_all_0" + i), "Camera", typeof(Animation)).GetComponent(typeof(Animation))).AddClip(new AnimationClip(), "Take 001");
 				break;
 			case 5: Make("WaitGUI", typeof(WaitGUI)); break;
-			case 6: Make("ReadyStarter", typeof(ReadyStarter)); Make("ReadyGUI", typeof(ReadyGUI)); break;
+			case 6: Make("ReadyStarter", typeof(ReadyStarter)); Make("ReadyGUI", typeof(ReadyGUI)); Make("SelectTrackGUI", typeof(SelectTrackGUI)); Make("Carpoint"); break;
 			case 7: Make("LoadingGUI", typeof(LoadingGUI)); break;
 			case 10:
 				Make("ShopStarter", typeof(ShopStarter));
@@ -80,6 +113,8 @@ public static class Levels
 			default:
 				if (level > 20)
 					Track();
+				if (level > 20 && GameStarterTrack)
+					TrackGameStarter();
 				break;
 		}
 	}
@@ -95,18 +130,27 @@ public static class Levels
 			float a = 2f * Mathf.PI * i / POINTS;
 			Child(path, string.Format("wp{0:00}", i), typeof(MeshRenderer)).transform.position = new Vector3(RADIUS * Mathf.Sin(a), 0f, RADIUS * Mathf.Cos(a) - RADIUS);
 		}
+		// The grid stands on the path's first stretch, after its first point (the origin), facing along it, pole position
+		// ahead: a lap is counted when a car comes round from the last stretch to the first (PathWay.DecideLapCount).
+		Vector3 ahead = path.transform.Find("wp01").position.normalized;
 		for (int i = 0; i < 4; ++i)
 		{
 			GameObject start = Make("StartPoint" + i, typeof(MeshRenderer));
-			start.transform.position = new Vector3(-2f - 3f * i, 0f, (i % 2) * 2f);
-			start.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+			start.transform.position = ahead * (12f - 3f * i) + Vector3.Cross(Vector3.up, ahead) * ((i % 2) * 2f - 1f);
+			start.transform.rotation = Quaternion.LookRotation(ahead);
 		}
 		Make("deadzone");
 		Make("Counter", typeof(Counter));
 		Make("PlayGUI", typeof(PlayGUI));
 		Make("ItemManager", typeof(ItemManager));
-		Child(Make("MiniMapObject"), "MiniMap", typeof(Camera), typeof(MiniMap));
-		Camera("Main Camera").AddComponent(typeof(AudioListener));
+		// The minimap camera looks down on the ring: MiniMap.GetMiniMapCoord projects the cars through it.
+		GameObject map = Child(Make("MiniMapObject"), "MiniMap", typeof(Camera), typeof(MiniMap));
+		map.transform.position = new Vector3(0f, 2f * RADIUS, -RADIUS);
+		map.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		GameObject view = Camera("Main Camera");
+		view.AddComponent(typeof(AudioListener));
+		view.AddComponent(typeof(CameraFade));
+		view.AddComponent(typeof(BspTree));
 	}
 
 	// A car prefab: what the race and show-room code dereferences (notes/race.md), no art.
@@ -138,6 +182,17 @@ public static class Levels
 		bo.wheelBL = wheels[2];
 		bo.wheelBR = wheels[3];
 		root.AddComponent(typeof(BOCarCamera));
+		return root;
+	}
+
+	// A lower detail mesh of a car (BoUserCar hangs them under the car, switched by distance): the body model only, and on
+	// the first level the normal booster flames that BoUserCar looks for.
+	static GameObject Lod(string car, bool boosters)
+	{
+		GameObject root = Make(car + "_lod");
+		Child(Child(Child(root, "Body"), "Model"), car + "_body", typeof(MeshRenderer));
+		for (int i = 0; boosters && i < 2; ++i)
+			Child(root, "booster_lod", typeof(MeshRenderer));
 		return root;
 	}
 

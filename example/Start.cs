@@ -1,8 +1,9 @@
 // The start program: does the host's part that Unity's player and scene files did. It builds level 0, hands the
 // engine stand-in a level loader (Levels.cs), then runs frames and reads commands from standard input, one a line:
-//   frames N | tap X Y | key NAME | hold NAME N | text STRING | screen | quit
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | key NAME | hold NAME N | text STRING | screen | quit
 // and, for what no menu reaches: scene NAME (a scene transit, e.g. scene Premium) and
 // call METHOD ARGS... (a public call of the current scene, e.g. call AskForBuyItem 1001 0).
+// Started with the arguments `track N` it runs track N's level with GameStarter instead of level 0 (the track harness).
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -14,9 +15,17 @@ public static class Start
 	public static void Main(string[] args)
 	{
 		Levels.Install();
-		Application.LoadLevel(0);
-		Run(1);
-		Levels.RegisterParts();
+		if (args.Length == 2 && args[0] == "track")
+		{
+			Levels.StartTrack(int.Parse(args[1]));
+			Run(1);
+		}
+		else
+		{
+			Application.LoadLevel(0);
+			Run(1);
+			Levels.RegisterParts();
+		}
 		string line;
 		while (!Player.Quit && (line = Console.ReadLine()) != null)
 		{
@@ -33,6 +42,16 @@ public static class Start
 					string[] xy = rest.Split(' ');
 					Player.TouchDown(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 					Run(1);
+					Player.TouchUp();
+					Run(1);
+					break;
+				case "drag":
+					string[] from = rest.Split(' ');
+					for (int i = 0; i < 4; i += 2)
+					{
+						Player.TouchDown(float.Parse(from[i], CultureInfo.InvariantCulture), float.Parse(from[i + 1], CultureInfo.InvariantCulture));
+						Run(1);
+					}
 					Player.TouchUp();
 					Run(1);
 					break;

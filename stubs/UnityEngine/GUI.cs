@@ -40,6 +40,7 @@ namespace UnityEngine
 		static string s_typed = "";		// text typed this frame, not yet taken
 		static Vector2 s_lastMouse;
 		static int s_windowDepth;
+		static int s_windowIndex;		// the window being drawn: its place among this frame's windows
 		static List<Rect> s_windows = new List<Rect>();		// windows drawn this frame (screen rects)
 		static List<Rect> s_lastWindows = new List<Rect>();	// and last frame: they lie over the other controls
 		static KeyCode[] s_keys;
@@ -201,6 +202,10 @@ namespace UnityEngine
 				foreach (Rect w in s_lastWindows)
 					if (w.Contains(screen))
 						return false;
+			// In a window, the windows drawn after it (over it) last frame take the pointer first.
+			for (int i = s_windowIndex + 1; s_windowDepth > 0 && i < s_lastWindows.Count; ++i)
+				if (s_lastWindows[i].Contains(screen))
+					return false;
 			return true;
 		}
 
@@ -238,6 +243,7 @@ namespace UnityEngine
 		internal static void BeginWindow(Rect r)
 		{
 			s_windows.Add(ToScreen(r));
+			s_windowIndex = s_windows.Count - 1;
 			s_windowDepth++;
 			PushGroup(r, Vector2.zero);
 		}

@@ -130,8 +130,8 @@ public class DataMng
     }
     public static void DeleteItem(uint uiDeleteItemID)
     {
-        GetMyHavingItemList().Del(uiDeleteItemID);
         GetMyHavingCarList().DeleteCar(uiDeleteItemID);
+        GetMyHavingItemList().Del(uiDeleteItemID);
     }
 
     public static bool ApplyChangeCar(GS_ST.GC_SelectDefaultCar oSelDefaultCar)

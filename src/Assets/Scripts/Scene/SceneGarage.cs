@@ -78,6 +78,7 @@ internal class SceneGarage : SceneRoot
                         string ItemName = DataMng.GetItemMng().GetItemName(ItemIndex);
 
                         ItemMng.ITEMTYPE eItemType = DataMng.GetItemMng().GetItemType(ItemIndex);
+                        uint CarID = DataMng.GetItemMng().GetMyHavingCarList().GetCarIDByItemID(p.uiItemID);
 
                         DataMng.SellItem(p);
                         GarageGUI GagGUI = Util.FindComponent("GarageGUI", typeof(GarageGUI)) as GarageGUI;
@@ -85,8 +86,6 @@ internal class SceneGarage : SceneRoot
                         // ÀÚµ¿Â÷¸é ÆÇ¸Å½Ã Á¤º¸¸¦ ±âº» Â÷·®À¸·Î ÀÚµ¿ º¯°æÇÑ´Ù.
                         if (eItemType == ItemMng.ITEMTYPE.IT_CAR_NORMAL)
                         {
-                            uint CarID = DataMng.GetItemMng().GetMyHavingCarList().GetCarIDByItemID(p.uiItemID);
-
                             if (DataMng.m_UserInfo.uiCarID == CarID)
                             {
                                 DataMng.m_UserInfo.uiCarID = DataMng.GetItemMng().GetMyHavingCarList().GetDefaultCarID();

@@ -58,13 +58,19 @@ public class HomeStarter : MonoBehaviour
 		
 		pUserCarInfo.Initialize( arParts );
 		
+		ShowCar( DataMng.m_UserInfo.uiUID, ref pUserCarInfo );
+	}
+	
+	// 차량을 만들어 Carpoint 에 세운다.
+	protected void ShowCar( uint uUID, ref BoUserCarVisualInfo pUserCarInfo )
+	{
 		if ( m_pVisualEntity != null )
 		{
 			Destroy( m_pVisualEntity.GetCarGameObject() );
 			m_pVisualEntity = null;
 		}
 		
-		BoResourceManager.MakeVisualEntity( out m_pVisualEntity, DataMng.m_UserInfo.uiUID, ref pUserCarInfo );
+		BoResourceManager.MakeVisualEntity( out m_pVisualEntity, uUID, ref pUserCarInfo );
 		
 		GameObject pGoCarPointPointer = GameObject.Find( "Carpoint" );
 		if ( pGoCarPointPointer == null )

@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public class BOWheel : MonoBehaviour
 {
+	// 타이어 접지력 (중력 가속도의 배수)
+	private const float GRIP = 1.5f;
+
 	// 바퀴 반지름
 	public float wheelRadius = 0.4f;
 	// 서스펜션 길이
@@ -129,17 +132,21 @@ public class BOWheel : MonoBehaviour
 		Vector3 forward = carTr.forward;
 		Vector3 right = carTr.right;
 
+		// 바퀴 하나는 차 무게의 1/4을 받으므로 한 번에 바꿀 수 있는 속도도 접지력의 1/4까지다.
+		float grip = GRIP * Physics.gravity.magnitude * Time.fixedDeltaTime / 4f;
+
 		// 옆으로 미끄러지는 속도는 드리프트 중에만 남기고 나머지는 바퀴가 잡아 준다.
 		float side = Vector3.Dot(velocity, right);
 		float allow = m_fDriftSlip * m_fDrift;
 		float keep = Mathf.Clamp(side, -allow, allow);
-		velocity -= right * (side - keep);
-		m_fSideSlip = Mathf.Abs(keep);
+		float hold = Mathf.Clamp(side - keep, -grip, grip);
+		velocity -= right * hold;
+		m_fSideSlip = Mathf.Abs(side - hold);
 
 		// 구동 바퀴는 차의 앞 방향 속도를 바퀴 속도에 맞춘다.
 		if (m_bDriven == true)
 		{
-			velocity += forward * (m_fSpeed - Vector3.Dot(velocity, forward));
+			velocity += forward * Mathf.Clamp(m_fSpeed - Vector3.Dot(velocity, forward), -grip, grip);
 		}
 		body.velocity = velocity;
 
@@ -150,8 +157,11 @@ public class BOWheel : MonoBehaviour
 			if (wheelBase > 0f)
 			{
 				float angle = m_fSteerAngle * Mathf.Deg2Rad;
-				float yaw = Vector3.Dot(velocity, forward) * Mathf.Sin(angle) / Mathf.Cos(angle) / wheelBase;
-				body.angularVelocity = carTr.up * yaw;
+				float forwardSpeed = Vector3.Dot(velocity, forward);
+				float yaw = forwardSpeed * Mathf.Sin(angle) / Mathf.Cos(angle) / wheelBase;
+				// 타이어 접지력이 버티는 옆 가속도(속도 * 회전 속도)까지만 돈다.
+				float maxYaw = GRIP * Physics.gravity.magnitude / Mathf.Max(Mathf.Abs(forwardSpeed), 1f);
+				body.angularVelocity = carTr.up * Mathf.Clamp(yaw, -maxYaw, maxYaw);
 			}
 		}
 	}
