@@ -62,6 +62,11 @@ public static class Start
 					string[] kn = rest.Split(' ');
 					Hold(kn[0], int.Parse(kn[1]));
 					break;
+				case "tilt":
+					string[] g = rest.Split(' ');
+					Player.Tilt(float.Parse(g[0], CultureInfo.InvariantCulture), float.Parse(g[1], CultureInfo.InvariantCulture), float.Parse(g[2], CultureInfo.InvariantCulture));
+					Run(1);
+					break;
 				case "text":
 					Player.TypeText(rest);
 					Run(1);

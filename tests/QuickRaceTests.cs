@@ -44,7 +44,8 @@ public class QuickRaceTests
 		GameHost.Boot();
 		StartQuickRace(2);
 
-		// Countdown, then the AI drive two laps of the ring; the player, untouched, doesn't finish.
+		// Countdown, then the AI drive two laps of the ring and the race ends when they are all in; the player's car, with
+		// no tilt (this platform's steering), runs straight off the ring and doesn't finish.
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY, 600);
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 4000);
 		GamePlayer[] players = Game.GetPlayMng().GetPlayerList();
@@ -66,9 +67,10 @@ public class QuickRaceTests
 		string clock = Player.Drawn.Find(r => r.Text != null && r.Text.Length == 8 && r.Text[5] == ':').Text;
 		GameHost.Frames(30);
 		Assert.NotNull(GameHost.Find(clock));
-		GameHost.Seconds(5f);
+		for (int i = 0; i < 20 && GameHost.Scene != ESceneID.EScene_QuickRace; ++i)
+			GameHost.Seconds(0.5f);
 		Assert.Equal(ESceneID.EScene_QuickRace, GameHost.Scene);
-		GameHost.Frames(5);
+		GameHost.Frames(30);
 		Assert.NotNull(GameHost.Find("Race"));
 	}
 

@@ -226,6 +226,9 @@ namespace UnityEngine
 			}
 			else if (e.type == EventType.MouseUp && IsHot(r, id))
 			{
+				// A twin on the same rect (another control, e.g. in a window under it) leaves the release to the one pressed.
+				if (s_hotId != id && !Hit(r))
+					return false;
 				s_hasHot = false;
 				e.Use();
 				return Hit(r);

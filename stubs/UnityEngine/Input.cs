@@ -77,7 +77,8 @@ namespace UnityEngine
 		}
 
 		// No accelerometer here.
-		public static Vector3 acceleration { get { return Vector3.zero; } }
+		public static Vector3 acceleration { get { return s_Acceleration; } }
+		internal static Vector3 s_Acceleration;
 
 		// Unity's key names: "a", "0", "up", "left shift", "escape", "return", "f1", ...
 		static KeyCode KeyFromName(string name)
@@ -151,7 +152,7 @@ namespace UnityEngine
 			s_Down.Clear();
 			s_Up.Clear();
 			s_Touching = s_TouchEnded = s_MouseDown = s_MouseUp = false;
-			s_MousePosition = s_LastMousePosition = Vector3.zero;
+			s_MousePosition = s_LastMousePosition = s_Acceleration = Vector3.zero;
 		}
 	}
 }

@@ -58,6 +58,8 @@ namespace UnityEngine
 		public static void KeyDown(KeyCode key) { Input.s_Pending.Add(new Input.Pending { Key = key, Down = true }); }
 		public static void KeyUp(KeyCode key) { Input.s_Pending.Add(new Input.Pending { Key = key }); }
 		public static void TypeText(string text) { Input.s_PendingText += text; }
+		// The device's tilt (Input.acceleration, in g), kept until changed.
+		public static void Tilt(float x, float y, float z) { Input.s_Acceleration = new Vector3(x, y, z); }
 
 		// One frame: level load, input, Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, destroys; then time goes on.
 		public static void Frame()

@@ -393,6 +393,7 @@ public class SceneGame : SceneRoot
                     {
                         MoveNextScene();
                         WriteGameRecord();
+                        m_eStageStatus = EGAME_STAGE_STATUS.ESTAGE_STATUS_NONE;
                     }
                 }
                 else

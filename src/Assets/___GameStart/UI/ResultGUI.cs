@@ -314,9 +314,9 @@ public class ResultGUI : MonoBehaviour
 		m_retExpName 		= new Rect(480, 35, 64, 32);
 		m_retGpName 		= new Rect(590, 35, 64, 32);
 
+		m_pSceneGame = ClientMain.GetScene(ESceneID.EScene_Game) as SceneGame;
 		if(ClientMain.PLAYMODE != _PlayMode_.PLAY_TIMEATTACK)
 		{
-			m_pSceneGame = ClientMain.GetScene(ESceneID.EScene_Game) as SceneGame;
 			m_pCareerMng = DataMng.GetCareerMng();
 			
 			m_TeamResult = m_pSceneGame.GetTeamPrize();

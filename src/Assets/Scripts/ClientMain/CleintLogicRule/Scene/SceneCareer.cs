@@ -28,9 +28,17 @@ internal class SceneCareer : SceneRoot {
 		m_pStarterPointer = starter.GetComponent( typeof(CareerStarter) ) as CareerStarter;
 		m_pStarterPointer.Initialize();
 
-		if( m_PreviousScene != ESceneID.EScene_Game )
+		if( m_PreviousScene == ESceneID.EScene_Game && ContinueRace() == true )
 			return;
 
+		CareerGUI pGUI = Util.FindComponent( "CareerGUI", typeof(CareerGUI) ) as CareerGUI;
+		if( pGUI != null )
+			pGUI.SetDraw(true);
+	}
+
+	// 게임에서 돌아왔을 때 바로 이어서 달릴 레이스가 있으면 시작한다.
+	bool ContinueRace()
+	{
 		SceneGame pSceneGame = ClientMain.GetScene( ESceneID.EScene_Game ) as SceneGame;
 		CareerMng pCareerMng = DataMng.GetCareerMng();
 
@@ -52,6 +60,11 @@ internal class SceneCareer : SceneRoot {
 			pCareerMng.GetNextCSD();
 			CurExcute();
 		}
+		else
+		{
+			return false;
+		}
+		return true;
 	}
 
 	public override void OnTransitOut() {

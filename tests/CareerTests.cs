@@ -1,0 +1,256 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Career, pro race and time attack: from the main menu (time attack from its scene transit) through a race on the start
+// program's ring track to the saved result, and what the next start shows of it.
+public class CareerTests
+{
+	static SceneGame Game { get { return ClientMain.GetScene(ESceneID.EScene_Game) as SceneGame; } }
+
+	// Frames (game time only) until the stage is reached.
+	static void Until(EGAME_STAGE_STATUS stage, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && Game.GetGameStateStatus() < stage; ++i)
+			Player.Frame();
+		Assert.True(Game.GetGameStateStatus() >= stage, "stage " + Game.GetGameStateStatus());
+	}
+
+	// Real time until the scene comes (the result screens wait on the wall clock).
+	static void AwaitScene(ESceneID scene)
+	{
+		for (int i = 0; i < 40 && GameHost.Scene != scene; ++i)
+			GameHost.Seconds(0.25f);
+		Assert.Equal(scene, GameHost.Scene);
+		GameHost.Frames(30);
+	}
+
+	static void AwaitText(string text)
+	{
+		for (int i = 0; i < 40 && GameHost.Find(text) == null; ++i)
+			GameHost.Seconds(0.25f);
+		GameHost.Tap(text);
+	}
+
+	// The message boxes (new stage, achievements), each closed with its button.
+	static void CloseMessages()
+	{
+		for (int i = 0; i < 10 && GameHost.Find("Click") != null; ++i)
+			GameHost.Tap("Click");
+	}
+
+	// Main menu → Career, then a tree of the career plane (the n-th button), its track page.
+	static void OpenCareerTree(int n)
+	{
+		GameHost.Tap(775, 320);
+		GameHost.WaitFor(ESceneID.EScene_Career);
+		GameHost.Frames(60);
+		CloseMessages();
+		GUIRecord tree = Player.Drawn.FindAll(r => r.Image == "Button/itembase_n")[n];
+		GameHost.Tap(tree.Rect.x + 64f, tree.Rect.y + 64f);
+		GameHost.Frames(60);
+	}
+
+	// From a race's Start/Race button: the loading screen, tapped when it asks for a touch, to the race.
+	static void Load()
+	{
+		GameHost.WaitFor(ESceneID.EScene_Game);
+		GameHost.Frames(150);
+		GameHost.Tap(480, 320);
+		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY, 600);
+	}
+
+	// Three laps of the ring: the device tilted to steer right once the car is up to speed, held to the finish.
+	static void DriveToTheFinish()
+	{
+		BOCar car = Game.GetPlayMng().GetMySelfPlayer().GetCarPtr();
+		for (int i = 0; i < 4000 && Game.GetGameStateStatus() <= EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY; ++i)
+		{
+			if (car.transform.position.x > 90f)
+				Player.Tilt(0f, -1f, 0f);
+			Player.Frame();
+		}
+		Player.Tilt(0f, 0f, 0f);
+		Assert.True(Game.GetPlayMng().GetMySelfPlayer().IsGoal_IN());
+	}
+
+	[Fact]
+	public void ACareerStageRunsToAMedalThatIsSavedAndShownOnTheNextStart()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		OpenCareerTree(0);
+		Assert.NotNull(GameHost.Find("Finish the course"));
+		GameHost.Tap("Race");
+		GameHost.Frames(60);
+		GameHost.Tap("Race");
+		Load();
+
+		// The tutorial's two pages (the game pauses for them), then the race alone.
+		for (int i = 0; i < 2; ++i)
+			AwaitText("OK");
+		DriveToTheFinish();
+		AwaitScene(ESceneID.EScene_Career);
+
+		// Gold through the local server: the medal, its rewards, and the stages its points open.
+		CareerMng career = DataMng.GetCareerMng();
+		Assert.Equal(eCareerPrizeType.Prize_GOLD, career.GetCareerTreeData(1).GetPrize());
+		Assert.Equal(100, career.GetAllMedalPoint());
+		Assert.Equal(50, DataMng.m_UserInfo.iBP);
+		Assert.Equal(1, DataMng.m_UserInfo.uiTechnicalPoint);
+		Assert.True(career.GetCareerTreeData(4).IsActive());
+		Assert.False(career.GetCareerTreeData(3).IsActive());
+		CloseMessages();
+		Assert.Null(GameHost.Find("Click"));
+		Assert.NotNull(GameHost.Find("career_medal_gold"));
+		Assert.NotNull(GameHost.Find("100 pt"));
+		Assert.Equal(1, DataMng.m_GameRecord.m_RecordData.PlayCareerCount);
+
+		GameHost.InFreshGame(typeof(CareerTests), nameof(TheNextStartShowsTheMedal), GameHost.Folder);
+	}
+
+	public void TheNextStartShowsTheMedal(string folder)
+	{
+		GameHost.Boot(folder);
+		GameHost.SignIn();
+		Assert.Equal(50, DataMng.m_UserInfo.iBP);
+		GameHost.Tap(775, 320);
+		GameHost.WaitFor(ESceneID.EScene_Career);
+		GameHost.Frames(60);
+		Assert.NotNull(GameHost.Find("career_medal_gold"));
+		Assert.NotNull(GameHost.Find("100 pt"));
+		Assert.True(DataMng.GetCareerMng().GetCareerTreeData(4).IsActive());
+	}
+
+	// A stage whose medal points aren't there yet shows its lock and no Race button; the pro race's EF5 needs 200 career points.
+	[Fact]
+	public void ALockedStageAndALockedProRaceCannotBeStarted()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		OpenCareerTree(2);
+		Assert.NotNull(GameHost.Find("career_locked"));
+		Assert.NotNull(GameHost.Find("Needs 150 medal points"));
+		Assert.Null(GameHost.Find("Race"));
+		GameHost.Tap(482, 606);
+		GameHost.Frames(60);
+		Assert.Null(GameHost.Find("career_carselect"));
+
+		GameHost.Tap(64, 32);
+		GameHost.Frames(60);
+		GameHost.Tap(64, 32);
+		GameHost.WaitFor(ESceneID.EScene_Home);
+		GameHost.Frames(30);
+		GameHost.Tap(773, 226);
+		GameHost.Frames(20);
+		GameHost.Tap(775, 320);
+		GameHost.WaitFor(ESceneID.EScene_ProRace);
+		GameHost.Frames(30);
+		Assert.NotNull(GameHost.Find("From 200pt in the Career mode"));
+		Assert.Null(GameHost.Find("prorace_base_h"));
+		GameHost.Tap(400, 480);
+		GameHost.Frames(30);
+		Assert.Null(GameHost.Find("Start"));
+		Assert.Equal(0, (ClientMain.GetScene(ESceneID.EScene_Ready) as SceneReady).GetRoomMemberMng().GetMemberCount());
+	}
+
+	// A stage lost (the time limit runs out) and left with Exit: one career play counted, no medal, back to the career plane.
+	[Fact]
+	public void ALostStageLeftWithExitCountsOnePlay()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		DataMng.GetCareerMng().SetMedalResult(1, eCareerPrizeType.Prize_GOLD);
+		OpenCareerTree(3);
+		GameHost.Tap("Race");
+		GameHost.Frames(60);
+		GameHost.Tap("Race");
+		Load();
+		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 5000);
+		Assert.False(DataMng.GetCareerMng().IsLastStageClear());
+		AwaitText("Exit");
+		AwaitScene(ESceneID.EScene_Career);
+		Assert.Equal(1, DataMng.m_GameRecord.m_RecordData.PlayCareerCount);
+		Assert.False(DataMng.GetCareerMng().GetCareerTreeData(4).IsClear());
+	}
+
+	[Fact]
+	public void AProRaceRunsWithThreeAIToItsRewardsAndSavedRecord()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		// A driver with two career golds (200 points) has EF5 open.
+		DataMng.GetCareerMng().SetMedalResult(1, eCareerPrizeType.Prize_GOLD);
+		DataMng.GetCareerMng().SetMedalResult(4, eCareerPrizeType.Prize_GOLD);
+		int gp = DataMng.m_UserInfo.iBM;
+
+		GameHost.Tap(773, 226);
+		GameHost.Frames(20);
+		GameHost.Tap(775, 320);
+		GameHost.WaitFor(ESceneID.EScene_ProRace);
+		GameHost.Frames(30);
+		GameHost.Tap("prorace_base_h");
+		GameHost.Frames(30);
+		SceneReady room = ClientMain.GetScene(ESceneID.EScene_Ready) as SceneReady;
+		Assert.Equal(4, room.GetRoomMemberMng().GetMemberCount());
+		Assert.Equal((byte)_MatchType_.MATCH_IPHONE_PRORACE, room.GetRoomInfo().btMatchType);
+		GameHost.Tap("Start");
+		Load();
+
+		// The AI race their three laps; the player's car, not steered, is last (no finish).
+		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 5000);
+		Assert.Equal(3, Game.GetPlayMng().GetMySelfPlayer().CurRank);
+		AwaitText("touch");
+		AwaitScene(ESceneID.EScene_ProRace);
+
+		// RaceReword's EF5 row for the last place, and the record.
+		Assert.Equal(30, DataMng.m_UserInfo.iBP);
+		Assert.True(DataMng.m_UserInfo.iBM >= gp + 50);
+		Assert.Equal(1, DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.TotalProRaceCount);
+		GameRecord saved = new GameRecord();
+		saved.ReadGameRecord();
+		Assert.Equal(1, saved.m_RecordData.EF5_ProRaace.TotalProRaceCount);
+	}
+
+	[Fact]
+	public void ATimeAttackSavesItsBestTimeAndShowsItNextTime()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		ClientMain.PushTransitScene(ESceneID.EScene_TimeAttack);
+		GameHost.WaitFor(ESceneID.EScene_TimeAttack);
+		GameHost.Frames(30);
+		Assert.NotNull(GameHost.Find("Harbor Run"));
+		Assert.NotNull(GameHost.Find("Best "));
+		GameHost.Tap("Race");
+		Load();
+		Assert.Single(Game.GetPlayMng().GetPlayerList());
+		DriveToTheFinish();
+
+		int record = (int)(Game.GetPlayMng().GetMySelfPlayer().GetFinalRecord() * 100f);
+		AwaitText("Exit");
+		AwaitScene(ESceneID.EScene_TimeAttack);
+		Assert.Equal(record, DataMng.GetTrackList().GetTrackInfo(1).MyBestRecord);
+		string best = "Best " + (ClientMain.GetScene(ESceneID.EScene_TimeAttack) as SceneTimeAttack).GetBestRecordSTR();
+		Assert.NotNull(GameHost.Find(best));
+		Assert.True(File.Exists(Path.Combine(GameHost.Folder, "Data05.itb")));
+
+		GameHost.InFreshGame(typeof(CareerTests), nameof(TheNextStartShowsTheBestTime), GameHost.Folder, best);
+	}
+
+	public void TheNextStartShowsTheBestTime(string folder, string best)
+	{
+		GameHost.Boot(folder);
+		GameHost.SignIn();
+		ClientMain.PushTransitScene(ESceneID.EScene_TimeAttack);
+		GameHost.WaitFor(ESceneID.EScene_TimeAttack);
+		GameHost.Frames(30);
+		Assert.NotNull(GameHost.Find(best));
+	}
+}
