@@ -111,7 +111,7 @@ public class CareerTests
 		GameHost.InFreshGame(typeof(CareerTests), nameof(TheNextStartShowsTheMedal), GameHost.Folder);
 	}
 
-	public void TheNextStartShowsTheMedal(string folder)
+	internal void TheNextStartShowsTheMedal(string folder)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();
@@ -244,7 +244,7 @@ public class CareerTests
 		GameHost.InFreshGame(typeof(CareerTests), nameof(TheNextStartShowsTheBestTime), GameHost.Folder, best);
 	}
 
-	public void TheNextStartShowsTheBestTime(string folder, string best)
+	internal void TheNextStartShowsTheBestTime(string folder, string best)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();

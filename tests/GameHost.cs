@@ -16,7 +16,7 @@ using Xunit;
 public static class GameHost
 {
 	public static string Folder;
-	static bool s_Isolated;
+	static bool s_Isolated = false;	// set in a fresh load by InFreshGame
 
 	// The game keeps its state in statics, as a process does: a test that starts it begins with
 	// `if (GameHost.Isolate()) return;`, which runs that test again in a fresh load of the game's assemblies.
@@ -28,7 +28,7 @@ public static class GameHost
 		return true;
 	}
 
-	// Runs a test class's public method in a fresh load of the game's assemblies (e.g. a second start of the program).
+	// Runs a test class's method in a fresh load of the game's assemblies (e.g. a second start of the program).
 	public static void InFreshGame(Type declaring, string method, params object[] args)
 	{
 		AssemblyLoadContext context = new GameContext();
@@ -37,7 +37,7 @@ public static class GameHost
 		Type type = tests.GetType(declaring.FullName);
 		try
 		{
-			type.GetMethod(method).Invoke(Activator.CreateInstance(type), args);
+			type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), args);
 		}
 		catch (TargetInvocationException e)
 		{

@@ -82,7 +82,7 @@ public class GarageTests
 		GameHost.InFreshGame(typeof(GarageTests), nameof(BoughtThingsAreSaved), GameHost.Folder);
 	}
 
-	public void BoughtThingsAreSaved(string folder)
+	internal void BoughtThingsAreSaved(string folder)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();
@@ -131,7 +131,7 @@ public class GarageTests
 		GameHost.InFreshGame(typeof(GarageTests), nameof(DriverHasCar), GameHost.Folder, car);
 	}
 
-	public void DriverHasCar(string folder, uint car)
+	internal void DriverHasCar(string folder, uint car)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();
@@ -210,7 +210,7 @@ public class GarageTests
 		GameHost.InFreshGame(typeof(GarageTests), nameof(SoldCarIsGone), GameHost.Folder, gp + 80);
 	}
 
-	public void SoldCarIsGone(string folder, int gp)
+	internal void SoldCarIsGone(string folder, int gp)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();
@@ -290,7 +290,7 @@ public class GarageTests
 		GameHost.InFreshGame(typeof(GarageTests), nameof(SkillIsSaved), GameHost.Folder);
 	}
 
-	public void SkillIsSaved(string folder)
+	internal void SkillIsSaved(string folder)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();

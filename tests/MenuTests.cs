@@ -41,7 +41,7 @@ public class MenuTests
 		GameHost.InFreshGame(typeof(MenuTests), nameof(OptionsSecondStart), GameHost.Folder);
 	}
 
-	public void OptionsSecondStart(string folder)
+	internal void OptionsSecondStart(string folder)
 	{
 		GameHost.Boot(folder);
 		OptionData option = DataMng.m_GameOption.m_OptionData;
@@ -107,7 +107,7 @@ public class MenuTests
 		GameHost.InFreshGame(typeof(MenuTests), nameof(AchievementsSecondStart), GameHost.Folder, secondCar.Index);
 	}
 
-	public void AchievementsSecondStart(string folder, uint index)
+	internal void AchievementsSecondStart(string folder, uint index)
 	{
 		GameHost.Boot(folder);
 		Assert.True(DataMng.GetAchiveMng().GetAchivementData(index).IsClear);

@@ -47,7 +47,7 @@ public class NetTests
 		GameHost.InFreshGame(typeof(NetTests), nameof(SecondStart), GameHost.Folder, DataMng.m_UserInfo.uiCarID, first, bought.uiCarID, buy.uiItemIndex);
 	}
 
-	public void SecondStart(string folder, uint firstCar, ushort firstIndex, uint secondCar, ushort secondIndex)
+	internal void SecondStart(string folder, uint firstCar, ushort firstIndex, uint secondCar, ushort secondIndex)
 	{
 		GameHost.Boot(folder);
 		GameHost.SignIn();

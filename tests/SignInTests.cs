@@ -28,7 +28,7 @@ public class SignInTests
 		GameHost.InFreshGame(typeof(SignInTests), nameof(SecondStart), GameHost.Folder);
 	}
 
-	public void SecondStart(string folder)
+	internal void SecondStart(string folder)
 	{
 		GameHost.Boot(folder);
 		GameHost.Frames(10);
