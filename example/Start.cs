@@ -39,17 +39,12 @@ public static class Start
 					Run(int.Parse(rest));
 					break;
 				case "tap":
-					string[] xy = rest.Split(' ');
-					Player.TouchDown(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-					Run(1);
-					Player.TouchUp();
-					Run(1);
-					break;
 				case "drag":
-					string[] from = rest.Split(' ');
-					for (int i = 0; i < 4; i += 2)
+					// A touch down at each point in turn, a frame each, then up.
+					float[] points = Numbers(rest);
+					for (int i = 0; i + 1 < points.Length; i += 2)
 					{
-						Player.TouchDown(float.Parse(from[i], CultureInfo.InvariantCulture), float.Parse(from[i + 1], CultureInfo.InvariantCulture));
+						Player.TouchDown(points[i], points[i + 1]);
 						Run(1);
 					}
 					Player.TouchUp();
@@ -63,8 +58,8 @@ public static class Start
 					Hold(kn[0], int.Parse(kn[1]));
 					break;
 				case "tilt":
-					string[] g = rest.Split(' ');
-					Player.Tilt(float.Parse(g[0], CultureInfo.InvariantCulture), float.Parse(g[1], CultureInfo.InvariantCulture), float.Parse(g[2], CultureInfo.InvariantCulture));
+					float[] g = Numbers(rest);
+					Player.Tilt(g[0], g[1], g[2]);
 					Run(1);
 					break;
 				case "text":
@@ -89,6 +84,11 @@ public static class Start
 					break;
 			}
 		}
+	}
+
+	static float[] Numbers(string text)
+	{
+		return Array.ConvertAll(text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), w => float.Parse(w, CultureInfo.InvariantCulture));
 	}
 
 	// N frames, paced in real time so that the game's wall-clock waits pass.
