@@ -92,7 +92,6 @@ namespace UnityEngine
 		public static string connectionTesterIP;
 		public static int connectionTesterPort;
 
-		public static NetworkPeerType peerType { get { return s_peerType; } }
 		public static bool isServer { get { return s_peerType == NetworkPeerType.Server; } }
 		public static bool isClient { get { return s_peerType == NetworkPeerType.Client; } }
 
