@@ -12,6 +12,8 @@ public static class Levels
 	public static void Install()
 	{
 		Player.LevelLoader = Load;
+		// A level's name: a track level as TrackList names it (Application.loadedLevelName), the others as ESceneID does.
+		Player.LevelName = level => level > 20 ? DataMng.GetTrackList().GetTrackInfo(level - 20).LevelName : ((ESceneID)level).ToString().Substring("EScene_".Length);
 	}
 
 	// After level 0 has woken (DataMng.Init has read the tables): the part prefabs named by the item table (CarItem/<CAR>/<item name>, with the rear wheel and right wing twins).
@@ -26,7 +28,7 @@ public static class Levels
 			string car = item.Name.Substring(0, cut);
 			foreach (string name in new string[] { item.Name, item.Name.Replace("front", "rear"), item.Name.Replace("_L", "_R") })
 			{
-				GameObject part = Make(name, typeof(MeshRenderer));
+				GameObject part = Painted(Make(name, typeof(MeshRenderer)));
 				Child(part, car + "_tire", typeof(MeshRenderer));
 				Player.RegisterPrefab("CarItem/" + car + "/" + name, part);
 			}
@@ -95,7 +97,7 @@ public static class Levels
 				break;
 			case 5: Make("WaitGUI", typeof(WaitGUI)); break;
 			case 6: Make("ReadyStarter", typeof(ReadyStarter)); Make("ReadyGUI", typeof(ReadyGUI)); Make("SelectTrackGUI", typeof(SelectTrackGUI)); Make("Carpoint"); break;
-			case 7: Make("LoadingGUI", typeof(LoadingGUI)); break;
+			case 7: Make("LoadingGUI", typeof(LoadingGUI)); Make("ScreenEffect", typeof(TextureScreenEffect)); break;
 			case 10:
 				Make("ShopStarter", typeof(ShopStarter));
 				Camera("Car Camera");
@@ -119,17 +121,15 @@ public static class Levels
 		}
 	}
 
+	const float RADIUS = 120f;
+
 	// A track level: a closed ring of waypoints (radius 120), four start points on it, and the objects the race looks up.
 	static void Track()
 	{
 		const int POINTS = 24;
-		const float RADIUS = 120f;
 		GameObject path = Make("waypoint_00");
 		for (int i = 0; i < POINTS; ++i)
-		{
-			float a = 2f * Mathf.PI * i / POINTS;
-			Child(path, string.Format("wp{0:00}", i), typeof(MeshRenderer)).transform.position = new Vector3(RADIUS * Mathf.Sin(a), 0f, RADIUS * Mathf.Cos(a) - RADIUS);
-		}
+			Child(path, string.Format("wp{0:00}", i), typeof(MeshRenderer)).transform.position = Ring(360f * i / POINTS);
 		// The grid stands on the path's first stretch, after its first point (the origin), facing along it, pole position
 		// ahead: a lap is counted when a car comes round from the last stretch to the first (PathWay.DecideLapCount).
 		Vector3 ahead = path.transform.Find("wp01").position.normalized;
@@ -141,8 +141,27 @@ public static class Levels
 		}
 		Make("deadzone");
 		Make("Counter", typeof(Counter));
-		Make("PlayGUI", typeof(PlayGUI));
-		Make("ItemManager", typeof(ItemManager));
+		// The race's HUD; the harness level, as the editor's test scene, holds what GameStarter and its cars use.
+		if (!GameStarterTrack)
+			Make("PlayGUI", typeof(PlayGUI));
+		ItemManager items = (ItemManager)Make("ItemManager", typeof(ItemManager)).GetComponent(typeof(ItemManager));
+		items.pickUpPrefab = Effect("PickUp");
+		items.shieldPrefab = Effect("Shield");
+		items.blackShockPrefab = Effect("BlackShock");
+		items.empShockPrefab = Effect("EMPShock");
+		// A cube of each kind the race handles. On the ring, where the AI drive through them: the green one before the
+		// grid, the magnetic field and the shield where a car circling wide (the player's, steered by a tilt of -0.12
+		// from the start) crosses the ring each lap, the ice and take cubes. The black one stands on that circle away
+		// from the ring, a second after the shield: the AI would steer around it by a physics query (OverlapSphere) that
+		// finds nothing here.
+		Cube(ItemType.GreenCube, OnRing(10f));
+		Cube(ItemType.MagneticField, OnRing(17.5f));
+		Cube(ItemType.IceCube, OnRing(90f));
+		Cube(ItemType.TakeCube, OnRing(150f));
+		Cube(ItemType.Shield, OnRing(209f));
+		Cube(ItemType.BlackCube, new Vector3(-104f, 0f, -245f));
+		if (ClientMain.PLAYMODE == _PlayMode_.PLAY_CAREER && PlayMng.GetGameMode() == _GameMode_.MODE_TUTORIAL)
+			Tutorial(items);
 		// The minimap camera looks down on the ring: MiniMap.GetMiniMapCoord projects the cars through it.
 		GameObject map = Child(Make("MiniMapObject"), "MiniMap", typeof(Camera), typeof(MiniMap));
 		map.transform.position = new Vector3(0f, 2f * RADIUS, -RADIUS);
@@ -151,17 +170,96 @@ public static class Levels
 		view.AddComponent(typeof(AudioListener));
 		view.AddComponent(typeof(CameraFade));
 		view.AddComponent(typeof(BspTree));
+		// The scene's own effects: the frame rate readout, a billboard that turns with the main camera, a flip-book and a
+		// scrolling texture on a blank texture of a size.
+		Make("DisplayFPSObj", typeof(GUIText), typeof(DisplayFps));
+		Make("BillBoard", typeof(AxisAlignedBillBoard));
+		((PhotoTexUVAni)Textured("PhotoTexUVAni", 256, 256).AddComponent(typeof(PhotoTexUVAni))).PieceCountX = 4;
+		ScrollingTexUVAni scroll = (ScrollingTexUVAni)Textured("ScrollingTexUVAni", 256, 64).AddComponent(typeof(ScrollingTexUVAni));
+		scroll.PieceTexelWidth = 64;
+		scroll.PieceTexelHeight = 64;
 	}
 
-	// A car prefab: what the race and show-room code dereferences (notes/race.md), no art.
+	// A model's renderer with a material, as a Unity prefab's mesh has one (no art).
+	static GameObject Painted(GameObject go)
+	{
+		((Renderer)go.GetComponent(typeof(Renderer))).sharedMaterial = new Material(Shader.Find("Diffuse"));
+		return go;
+	}
+
+	static GameObject Textured(string name, int width, int height)
+	{
+		GameObject go = Painted(Make(name, typeof(MeshRenderer)));
+		go.renderer.sharedMaterial.mainTexture = new Texture2D(width, height);
+		return go;
+	}
+
+	// A point of the ring's path (the straight stretches between its points, 15 degrees apart) at an angle along it.
+	static Vector3 OnRing(float degrees)
+	{
+		int i = (int)(degrees / 15f);
+		return Vector3.Lerp(Ring(15f * i), Ring(15f * (i + 1)), degrees / 15f - i);
+	}
+	static Vector3 Ring(float degrees)
+	{
+		float a = degrees * Mathf.Deg2Rad;
+		return new Vector3(RADIUS * Mathf.Sin(a), 0f, RADIUS * Mathf.Cos(a) - RADIUS);
+	}
+
+	// An item cube: EnergyCube with a trigger box.
+	static GameObject Cube(ItemType type, Vector3 position)
+	{
+		GameObject cube = Make(type.ToString(), typeof(EnergyCube));
+		((EnergyCube)cube.GetComponent(typeof(EnergyCube))).itemType = type;
+		Trigger(cube, new Vector3(4f, 4f, 4f)).transform.position = position;
+		return cube;
+	}
+
+	static GameObject Trigger(GameObject go, Vector3 size)
+	{
+		BoxCollider box = (BoxCollider)go.AddComponent(typeof(BoxCollider));
+		box.isTrigger = true;
+		box.size = size;
+		return go;
+	}
+
+	// An effect prefab of the ItemManager: a plain object, no art.
+	static Transform Effect(string name)
+	{
+		GameObject prefab = new GameObject(name);
+		Player.RegisterPrefab("Effect/" + name, prefab);
+		return prefab.transform;
+	}
+
+	// The career's tutorial stage on its track: a trigger for each step of the tutorial's pages after the first two
+	// (which open at the start), two a lap, each across the ring from its centre outwards, at a quarter and three
+	// quarters of the lap; and the tutorial cube, which step 5 turns on, before the shield cube where the wide circle
+	// crosses the ring.
+	static void Tutorial(ItemManager items)
+	{
+		for (int step = (int)TutorialStep.TutorialStep_3; step <= (int)TutorialStep.TutorialStep_8; ++step)
+		{
+			GameObject gate = Trigger(Make("Tutorial" + (step + 1), typeof(Tutorial)), new Vector3(400f, 20f, 4f));
+			gate.transform.position = new Vector3(step % 2 == 0 ? 200f : -200f, 0f, -RADIUS);
+			Tutorial trigger = (Tutorial)gate.GetComponent(typeof(Tutorial));
+			trigger.m_eStep = (TutorialStep)step;
+			trigger.m_CheckedLap = (step - (int)TutorialStep.TutorialStep_3) / 2;
+		}
+		items.tutorialCube = Cube(ItemType.GreenCube, OnRing(209f) + new Vector3(5f, 0f, 3f)).transform;
+	}
+
+	// A car prefab: what the race and show-room code dereferences, no art.
 	static GameObject Car(string car)
 	{
+		// The car's box, tagged as the other cars' CarCollider looks for it, and CarCollider's trigger box on a child.
 		GameObject root = Make(car, typeof(Rigidbody), typeof(BoxCollider));
-		Child(Child(Child(root, "Body"), "Model", typeof(Animation)), car + "_body", typeof(MeshRenderer));
+		root.tag = "Player";
+		((BoxCollider)root.GetComponent(typeof(BoxCollider))).size = new Vector3(1.6f, 1f, 3.6f);
+		Painted(Child(Child(Child(root, "Body"), "Model", typeof(Animation)), car + "_body", typeof(MeshRenderer)));
 		foreach (string item in new string[] { "front", "back", "side", "wing", "tire" })
 			Child(root.transform.Find("Body").gameObject, "Item_" + item);
 		Child(root, "blob shadow projector", typeof(Projector));
-		Child(root, "Collider", typeof(BoxCollider), typeof(CarCollider));
+		Trigger(Child(root, "Collider"), new Vector3(1.6f, 1f, 3.6f)).AddComponent(typeof(CarCollider));
 		string[] graphics = { "FLWheel", "FRWheel", "BLWheel", "BRWheel" };
 		Vector3[] places = { new Vector3(-0.8f, 0f, 1.3f), new Vector3(0.8f, 0f, 1.3f), new Vector3(-0.8f, 0f, -1.3f), new Vector3(0.8f, 0f, -1.3f) };
 		Transform[] wheels = new Transform[4];
@@ -190,7 +288,7 @@ public static class Levels
 	static GameObject Lod(string car, bool boosters)
 	{
 		GameObject root = Make(car + "_lod");
-		Child(Child(Child(root, "Body"), "Model"), car + "_body", typeof(MeshRenderer));
+		Painted(Child(Child(Child(root, "Body"), "Model"), car + "_body", typeof(MeshRenderer)));
 		for (int i = 0; boosters && i < 2; ++i)
 			Child(root, "booster_lod", typeof(MeshRenderer));
 		return root;

@@ -1,8 +1,8 @@
 // The start program: does the host's part that Unity's player and scene files did. It builds level 0, hands the
 // engine stand-in a level loader (Levels.cs), then runs frames and reads commands from standard input, one a line:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | key NAME | hold NAME N | text STRING | screen | quit
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | key NAME | hold NAME N | tilt X Y Z | text STRING | screen | quit
 // and, for what no menu reaches: scene NAME (a scene transit, e.g. scene Premium) and
-// call METHOD ARGS... (a public call of the current scene, e.g. call AskForBuyItem 1001 0).
+// call METHOD ARGS... (a public call of the current scene, e.g. call AskForBuyItem 8001 3).
 // Started with the arguments `track N` it runs track N's level with GameStarter instead of level 0 (the track harness).
 using System;
 using System.Globalization;
@@ -134,7 +134,7 @@ public static class Start
 	// What the last frame drew: one line per GUI call.
 	static void PrintScreen()
 	{
-		Console.WriteLine("--- screen (level " + Application.loadedLevel + ") ---");
+		Console.WriteLine("--- screen (level " + Application.loadedLevel + " " + Application.loadedLevelName + ") ---");
 		foreach (GUIRecord r in Player.Drawn)
 		{
 			string text = string.IsNullOrEmpty(r.Text) ? "" : " \"" + r.Text.Replace("\n", "\\n") + "\"";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -61,18 +62,29 @@ public class CareerTests
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY, 600);
 	}
 
-	// Three laps of the ring: the device tilted to steer right once the car is up to speed, held to the finish.
-	static void DriveToTheFinish()
+	// Three laps of the ring: the device tilted to steer right once the car is up to speed, held to the finish. A
+	// tutorial page that opens on the way (the game pauses) is closed with OK; returned: each page's step, the lap the
+	// car was on and whether the tutorial cube was on.
+	static List<string> DriveToTheFinish()
 	{
 		BOCar car = Game.GetPlayMng().GetMySelfPlayer().GetCarPtr();
+		ItemManager items = GameObject.Find("ItemManager").GetComponent(typeof(ItemManager)) as ItemManager;
+		List<string> pages = new List<string>();
 		for (int i = 0; i < 4000 && Game.GetGameStateStatus() <= EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY; ++i)
 		{
+			if (GameHost.Find("OK") != null)
+			{
+				TutorialGUI tutorial = UnityEngine.Object.FindObjectOfType(typeof(TutorialGUI)) as TutorialGUI;
+				pages.Add(tutorial.m_eTutorialStep + " lap " + car.CurLapCount + " cube " + items.tutorialCube.gameObject.active);
+				GameHost.Tap("OK");
+			}
 			if (car.transform.position.x > 90f)
 				Player.Tilt(0f, -1f, 0f);
 			Player.Frame();
 		}
 		Player.Tilt(0f, 0f, 0f);
 		Assert.True(Game.GetPlayMng().GetMySelfPlayer().IsGoal_IN());
+		return pages;
 	}
 
 	[Fact]
@@ -83,15 +95,17 @@ public class CareerTests
 		GameHost.SignIn();
 		OpenCareerTree(0);
 		Assert.NotNull(GameHost.Find("Finish the course"));
+		int gp = DataMng.m_UserInfo.iBM;
 		GameHost.Tap("Race");
 		GameHost.Frames(60);
 		GameHost.Tap("Race");
 		Load();
 
-		// The tutorial's two pages (the game pauses for them), then the race alone.
-		for (int i = 0; i < 2; ++i)
-			AwaitText("OK");
-		DriveToTheFinish();
+		// The tutorial's pages (the game pauses for each): its first two at the start, each of the others as the car
+		// passes its step's trigger on its lap, two a lap; step 5 turns the tutorial cube on.
+		Assert.Equal(new string[] { "TutorialStep_1 lap 0 cube False", "TutorialStep_2 lap 0 cube False",
+			"TutorialStep_3 lap 0 cube False", "TutorialStep_4 lap 0 cube False", "TutorialStep_5 lap 1 cube True",
+			"TutorialStep_6 lap 1 cube True", "TutorialStep_7 lap 2 cube True", "TutorialStep_8 lap 2 cube True" }, DriveToTheFinish());
 		AwaitScene(ESceneID.EScene_Career);
 
 		// Gold through the local server: the medal, its rewards, and the stages its points open.
@@ -100,6 +114,8 @@ public class CareerTests
 		Assert.Equal(100, career.GetAllMedalPoint());
 		Assert.Equal(50, DataMng.m_UserInfo.iBP);
 		Assert.Equal(1, DataMng.m_UserInfo.uiTechnicalPoint);
+		// The stage's 100 GP, and both achievements cleared at once (Graduate 100, Medal Hunter 200), each answer kept.
+		Assert.Equal(gp + 100 + 100 + 200, DataMng.m_UserInfo.iBM);
 		Assert.True(career.GetCareerTreeData(4).IsActive());
 		Assert.False(career.GetCareerTreeData(3).IsActive());
 		CloseMessages();
@@ -205,6 +221,18 @@ public class CareerTests
 		// The AI race their three laps; the player's car, not steered, is last (no finish).
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 5000);
 		Assert.Equal(3, Game.GetPlayMng().GetMySelfPlayer().CurRank);
+		AwaitText("touch");
+		// The rewards page (the last place: no medal, EF5's GP), and, its messages closed, a touch goes on.
+		for (int i = 0; i < 40 && GameHost.Find("You Lose") == null; ++i)
+			GameHost.Seconds(0.25f);
+		Assert.NotNull(GameHost.Find("You Lose"));
+		Assert.NotNull(GameHost.Find("50 GP"));
+		for (int i = 0; i < 10 && GameHost.Find("Click") != null; ++i)
+		{
+			GameHost.Tap("Click");
+			GameHost.Frames(1);
+		}
+		Assert.Equal(EGAME_STAGE_STATUS.ESTAGE_STATUS_REWORD, Game.GetGameStateStatus());
 		AwaitText("touch");
 		AwaitScene(ESceneID.EScene_ProRace);
 

@@ -172,6 +172,8 @@ public class GarageTests
 		Assert.Equal(Util.AddAlphaToColor(Util.ColorToInt(0, 0, 255)), DataMng.GetItemMng().GetSelectedCarInfo().iColor);
 		Assert.Equal(0u, ItemID(BLUE_PAINT));
 		Assert.Null(GameHost.Find("paint_blue"));
+		// The shown car's model takes the colour.
+		Assert.Contains(Object.FindObjectsOfType(typeof(MeshRenderer)), r => r.name.EndsWith("_body") && ((Renderer)r).sharedMaterial.color == Color.blue);
 	}
 
 	[Fact]

@@ -34,11 +34,21 @@ public class LobbyTests
 
 	// The start program's `track N`: the track level with GameStarter and no level 0, so ClientMain.PLAYMODE is the
 	// value GameStarter runs under; it places the four cars on the start points and the AI drives the player's car
-	// round the ring to GameStarter's goal lap.
+	// round the ring to GameStarter's goal lap, with no exception on the way.
 	[Fact]
 	public void TrackHarnessPlacesTheCarsAndRunsTheAILaps()
 	{
 		if (GameHost.Isolate()) return;
+		StringWriter errors = new StringWriter();
+		TextWriter stderr = System.Console.Error;
+		System.Console.SetError(errors);
+		try { RunTrackHarness(); }
+		finally { System.Console.SetError(stderr); }
+		Assert.DoesNotContain("Exception", errors.ToString());
+	}
+
+	static void RunTrackHarness()
+	{
 		GameHost.Folder = Directory.CreateTempSubdirectory("game").FullName;
 		Directory.SetCurrentDirectory(GameHost.Folder);
 		Levels.Install();
@@ -51,7 +61,7 @@ public class LobbyTests
 			for (int i = 0; i < 4; ++i)
 				starts[i] = GameObject.Find("StartPoint" + i).transform.position;
 		};
-		GameHost.Frames(2);
+		GameHost.Frames(1);
 
 		GameStarter starter = Object.FindObjectOfType(typeof(GameStarter)) as GameStarter;
 		Assert.True(starter.gameObject.active);

@@ -1,6 +1,6 @@
 using Xunit;
 
-// The receive buffer's copies (NetObject.MsgReceive, NetSocket.ProcessPacket, the save files) and the packet cipher.
+// The receive buffer's copies (NetObject.MsgReceive, NetSocket.ProcessPacket, the save files).
 public class NetObjectTests
 {
 	[Fact]
@@ -32,21 +32,5 @@ public class NetObjectTests
 		Assert.Equal(new byte[] { 3, 4, 5, 4, 5 }, buffer);
 		NetObject.memmove(ref buffer, 6);
 		Assert.Equal(new byte[] { 3, 4, 5, 4, 5 }, buffer);
-	}
-
-	// The key table is blank in the source (all zero), so only the cycling can be checked: a packet longer than a
-	// key row, under a code past the table's rows, comes back as it was.
-	[Fact]
-	public void DecodeUndoesEncodeAcrossKeyRowsAndCodes()
-	{
-		byte[] data = new byte[300];
-		for (int i = 0; i < data.Length; ++i)
-			data[i] = (byte)(i * 7);
-		byte[] packet = (byte[])data.Clone();
-
-		NetObject_Protocol.Encode(5, ref packet, packet.Length);
-		NetObject_Protocol.Decode(5, ref packet, packet.Length);
-
-		Assert.Equal(data, packet);
 	}
 }

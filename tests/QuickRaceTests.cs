@@ -45,8 +45,18 @@ public class QuickRaceTests
 		StartQuickRace(2);
 
 		// Countdown, then the AI drive two laps of the ring and the race ends when they are all in; the player's car, with
-		// no tilt (this platform's steering), runs straight off the ring and doesn't finish.
+		// no tilt (this platform's steering), runs straight off the ring and doesn't finish. On its way out it drives
+		// through the green cube before the grid, whose energy adds 10 to its hyper booster gauge. No tutorial step stands
+		// on the track in a quick race.
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY, 600);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(Tutorial)));
+		BOCar car = Game.GetPlayMng().GetMySelfPlayer().GetCarPtr();
+		for (int i = 0; i < 1000 && car.transform.position.x < 16f; ++i)
+			Player.Frame();
+		float gauge = car.HyperBoosterGage;
+		for (int i = 0; i < 100 && car.transform.position.x < 26f; ++i)
+			Player.Frame();
+		Assert.InRange(car.HyperBoosterGage - gauge, 10f, 12f);
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 4000);
 		GamePlayer[] players = Game.GetPlayMng().GetPlayerList();
 		float last = 0f;
@@ -55,7 +65,8 @@ public class QuickRaceTests
 			GamePlayer ai = Array.Find(players, p => p.m_bAIPlayer && p.FinalRank == rank);
 			Assert.True(ai.IsGoal_IN());
 			Assert.Equal(2, ai.GetCurLap());
-			Assert.True(ai.GetFinalRecord() > last);
+			// Ranks follow the finish; two cars in one frame share a record.
+			Assert.True(ai.GetFinalRecord() >= last);
 			last = ai.GetFinalRecord();
 		}
 		GamePlayer me = Game.GetPlayMng().GetMySelfPlayer();

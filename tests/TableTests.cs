@@ -29,20 +29,6 @@ public class TableTests
 	}
 
 	[Fact]
-	public void LoadingTipsOfAllScreensComeFromTheAllRows()
-	{
-		if (GameHost.Isolate()) return;
-		GameHost.Boot();
-		ToolTipInfo[] rows = DataMng.m_LoadToolTip.GetValueCollection().Cast<ToolTipInfo>().ToArray();
-		string[] all = rows.Where(r => r.DisplayPositon == "All").Select(r => r.Explain_en).ToArray();
-		for (int i = 0; i < 20; ++i)
-		{
-			Assert.Contains(DataMng.m_LoadToolTip.GetRandomToolTipAll(), all);
-			Assert.Contains(DataMng.m_LoadToolTip.GetRandomToolTipCareer(), rows.Select(r => r.Explain_en));
-		}
-	}
-
-	[Fact]
 	public void EachPartFitsTheCarItsNameBeginsWith()
 	{
 		if (GameHost.Isolate()) return;

@@ -479,7 +479,7 @@ public class EFServerPacketProc
                     GS_ST.CG_UpGp Obj = pPacketData.Obj as GS_ST.CG_UpGp;
                     GS_ST.GC_UP_GP SendData = new GS_ST.GC_UP_GP();
                     SendData.iGp = Obj.iGp;
-                    SendData.iBM = DataMng.m_UserInfo.iBM + Obj.iGp;
+                    SendData.iBM = DataMng.m_UserInfo.iBM += Obj.iGp;
                     ClientMain.DebugMsg("UpGp.iBM: " + SendData.iBM);
                     SendToClient((byte)ENUM_PACKET_CODE.UP_GP_GTOC, SendData);
                 } break;

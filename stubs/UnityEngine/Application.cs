@@ -64,13 +64,6 @@ namespace UnityEngine
 					go.Awaken();
 		}
 
-		internal static void Reset()
-		{
-			s_PendingLevel = -1;
-			s_LoadedLevel = 0;
-			runInBackground = false;
-		}
-
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		public static bool isEditor { get { return false; } }
 		public static bool runInBackground;

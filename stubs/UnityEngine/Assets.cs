@@ -140,6 +140,10 @@ namespace UnityEngine
 			m_Properties["_Color"] = Color.white;
 			m_Properties["_MainTex"] = null;
 		}
+		public Material(Shader shader) : this()
+		{
+			this.shader = shader;
+		}
 		public Material(Material source)
 		{
 			name = source.name;

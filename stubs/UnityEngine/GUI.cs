@@ -45,16 +45,6 @@ namespace UnityEngine
 		static List<Rect> s_lastWindows = new List<Rect>();	// and last frame: they lie over the other controls
 		static KeyCode[] s_keys;
 
-		// Called by Player.Reset: no control held or focused, no window, the default skin.
-		internal static void Reset()
-		{
-			s_hasHot = s_hasFocus = false;
-			s_windows.Clear();
-			s_lastWindows.Clear();
-			Skin = new GUISkin();
-			Drawn = new List<GUIRecord>();
-		}
-
 		// Called by the player loop before the OnGUI pass.
 		internal static void BeginFrame()
 		{

@@ -143,16 +143,5 @@ namespace UnityEngine
 			s_InputString = s_PendingText;
 			s_PendingText = "";
 		}
-
-		internal static void Reset()
-		{
-			s_Pending.Clear();
-			s_PendingText = s_InputString = "";
-			s_Held.Clear();
-			s_Down.Clear();
-			s_Up.Clear();
-			s_Touching = s_TouchEnded = s_MouseDown = s_MouseUp = false;
-			s_MousePosition = s_LastMousePosition = s_Acceleration = Vector3.zero;
-		}
 	}
 }

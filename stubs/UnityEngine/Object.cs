@@ -163,7 +163,7 @@ namespace UnityEngine
 						copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is IList && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+			if (value is ArrayList || (value is IList && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				IList list = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in (IList)value)

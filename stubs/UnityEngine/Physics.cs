@@ -1,5 +1,7 @@
 // A plain stand-in for the Unity engine: no physics engine. Rays and overlaps find nothing, as over an empty world;
-// a Rigidbody's velocity moves its transform each fixed step.
+// a Rigidbody's velocity moves its transform each fixed step; box colliders that overlap send trigger messages (Player).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public struct RaycastHit
@@ -74,11 +76,54 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
+
+		// The Rigidbody it moves with: its own object's or the nearest parent's.
+		internal Rigidbody AttachedBody()
+		{
+			for (Transform t = transform; t != null; t = t.m_Parent)
+				if (t.GetComponent(typeof(Rigidbody)) != null)
+					return (Rigidbody)t.GetComponent(typeof(Rigidbody));
+			return null;
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
+
+		// Whether two world boxes (their half axes, the second's centre d from the first's) overlap: no axis of either
+		// box, nor a cross product of two of their axes, separates them.
+		internal static bool Overlap(Vector3[] a, Vector3[] b, Vector3 d)
+		{
+			if (d.magnitude > Reach(a) + Reach(b))
+				return false;
+			List<Vector3> axes = new List<Vector3>(a);
+			axes.AddRange(b);
+			foreach (Vector3 u in a)
+				foreach (Vector3 v in b)
+					axes.Add(Vector3.Cross(u, v));
+			foreach (Vector3 axis in axes)
+				if (axis.sqrMagnitude > 1e-9f && Mathf.Abs(Vector3.Dot(d, axis)) > Reach(a, axis) + Reach(b, axis))
+					return false;
+			return true;
+		}
+		// The box's half axes in the world, centred on its transform.
+		internal Vector3[] HalfAxes()
+		{
+			Vector3 c = transform.position;
+			return new Vector3[] {
+				transform.TransformPoint(new Vector3(size.x / 2f, 0f, 0f)) - c,
+				transform.TransformPoint(new Vector3(0f, size.y / 2f, 0f)) - c,
+				transform.TransformPoint(new Vector3(0f, 0f, size.z / 2f)) - c };
+		}
+		// How far the box reaches from its centre along the axis (along any axis, with none).
+		static float Reach(Vector3[] halfAxes, Vector3? axis = null)
+		{
+			float r = 0f;
+			foreach (Vector3 h in halfAxes)
+				r += axis.HasValue ? Mathf.Abs(Vector3.Dot(h, axis.Value)) : h.magnitude;
+			return r;
+		}
 	}
 
 	public class Collision

@@ -66,14 +66,19 @@ namespace UnityEngine
 		{
 			Application.CompleteLevelLoad();
 			Input.NextFrame();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (!mb.m_Started && mb.m_Awoken)
-				{
-					mb.m_Started = true;
-					IEnumerator routine = Send(mb, "Start") as IEnumerator;
-					if (routine != null)
-						mb.StartCoroutine(routine);
-				}
+			// The behaviours created during the start pass are started in it too, before the frame's Update.
+			for (bool started = true; started; )
+			{
+				started = false;
+				foreach (MonoBehaviour mb in Behaviours())
+					if (!mb.m_Started && mb.m_Awoken)
+					{
+						mb.m_Started = started = true;
+						IEnumerator routine = Send(mb, "Start") as IEnumerator;
+						if (routine != null)
+							mb.StartCoroutine(routine);
+					}
+			}
 			s_FixedTimeLeft += Time.deltaTime;
 			while (Time.fixedDeltaTime > 0f && s_FixedTimeLeft >= Time.fixedDeltaTime * 0.999f)
 			{
@@ -87,6 +92,7 @@ namespace UnityEngine
 					if (body != null)
 						body.Step(Time.fixedDeltaTime);
 				}
+				Triggers();
 			}
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.m_Started)
@@ -114,36 +120,53 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 		}
 
-		// Destroys every object and resets the clock, input and level state.
-		public static void Reset()
-		{
-			foreach (GameObject go in s_Objects.ToArray())
-				if (go.transform.m_Parent == null)
-					go.EngineDestroy();
-			s_Objects.Clear();
-			s_DestroyQueue.Clear();
-			s_Invokes.Clear();
-			s_Coroutines.Clear();
-			s_Prefabs.Clear();
-			s_FixedTimeLeft = 0f;
-			Drawn = new List<GUIRecord>();
-			Quit = false;
-			Time.Reset();
-			Input.Reset();
-			Application.Reset();
-			GUIState.Reset();
-		}
-
 		// The live, active, enabled behaviours, in creation order.
-		static List<MonoBehaviour> Behaviours()
+		static List<MonoBehaviour> Behaviours() { return Live<MonoBehaviour>(mb => mb.enabled); }
+
+		// The components of a type on the live, active objects that pass the test, in creation order.
+		static List<T> Live<T>(Predicate<T> enabled) where T : Component
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			List<T> list = new List<T>();
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go.m_Active && !go.m_Destroyed)
 					foreach (Component c in go.m_Components)
-						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled)
-							list.Add((MonoBehaviour)c);
+						if (c is T && enabled((T)c))
+							list.Add((T)c);
 			return list;
+		}
+
+		// The pairs of colliders that overlapped after the last physics step.
+		static HashSet<KeyValuePair<BoxCollider, BoxCollider>> s_Touching = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
+
+		// After a physics step, as Unity sends them: OnTriggerEnter, OnTriggerStay while they overlap, OnTriggerExit when
+		// they part, to the behaviours of both objects, for BoxColliders whose world boxes overlap where one of the two is
+		// a trigger. As in Unity, one of them must move with a Rigidbody, and colliders of one Rigidbody don't meet.
+		static void Triggers()
+		{
+			List<BoxCollider> boxes = Live<BoxCollider>(box => box.enabled);
+			boxes.Sort((a, b) => a.GetInstanceID().CompareTo(b.GetInstanceID()));
+			Rigidbody[] bodies = boxes.ConvertAll(box => box.AttachedBody()).ToArray();
+			Vector3[][] halfAxes = boxes.ConvertAll(box => box.HalfAxes()).ToArray();
+			HashSet<KeyValuePair<BoxCollider, BoxCollider>> touching = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
+			for (int i = 0; i < boxes.Count; ++i)
+				for (int j = i + 1; j < boxes.Count; ++j)
+					if ((boxes[i].isTrigger || boxes[j].isTrigger) && (object)bodies[i] != bodies[j]
+						&& BoxCollider.Overlap(halfAxes[i], halfAxes[j], boxes[j].transform.position - boxes[i].transform.position))
+						touching.Add(new KeyValuePair<BoxCollider, BoxCollider>(boxes[i], boxes[j]));
+			foreach (KeyValuePair<BoxCollider, BoxCollider> pair in touching)
+				TriggerMessage(pair, s_Touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (KeyValuePair<BoxCollider, BoxCollider> pair in s_Touching)
+				if (!touching.Contains(pair) && boxes.Contains(pair.Key) && boxes.Contains(pair.Value))
+					TriggerMessage(pair, "OnTriggerExit");
+			s_Touching = touching;
+		}
+		static void TriggerMessage(KeyValuePair<BoxCollider, BoxCollider> pair, string message)
+		{
+			BoxCollider[] sides = { pair.Key, pair.Value };
+			for (int side = 0; side < 2; ++side)
+				foreach (Component c in sides[side].m_GameObject.m_Components.ToArray())
+					if (c is MonoBehaviour && ((MonoBehaviour)c).enabled)
+						Send(c, message, sides[1 - side]);
 		}
 
 		// Stops the coroutines of an object's behaviours, or of one behaviour.
@@ -154,17 +177,17 @@ namespace UnityEngine
 					co.Stop();
 		}
 
-		// Calls a script's message by name (any visibility, no argument); an exception is written out and the loop goes on.
-		internal static object Send(Component target, string method)
+		// Calls a script's message by name (any visibility, with these arguments); an exception is written out and the loop goes on.
+		internal static object Send(Component target, string method, params object[] args)
 		{
 			if (target.m_Destroyed || (target is MonoBehaviour && target.m_GameObject.m_Destroyed))
 				return null;
-			MethodInfo m = FindMethod(target.GetType(), method);
+			MethodInfo m = FindMethod(target.GetType(), method, args.Length);
 			if (m == null)
 				return null;
 			try
 			{
-				return m.Invoke(target, null);
+				return m.Invoke(target, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -174,15 +197,15 @@ namespace UnityEngine
 		}
 
 		static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
-		static MethodInfo FindMethod(Type type, string name)
+		static MethodInfo FindMethod(Type type, string name, int arguments)
 		{
-			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name + "/" + arguments);
 			MethodInfo found;
 			if (s_Methods.TryGetValue(key, out found))
 				return found;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length == 0)
+					if (m.Name == name && m.GetParameters().Length == arguments)
 					{
 						found = m;
 						break;

@@ -16,12 +16,5 @@ namespace UnityEngine
 
 		internal static void Advance(float frameTime) { s_Time += frameTime * s_TimeScale; }
 		internal static void LevelLoaded() { s_LevelLoadTime = s_Time; }
-		internal static void Reset()
-		{
-			s_Time = 0f;
-			s_LevelLoadTime = 0f;
-			s_TimeScale = 1f;
-			s_FixedDeltaTime = 1f / 30f;
-		}
 	}
 }

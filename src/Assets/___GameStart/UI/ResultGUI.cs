@@ -333,7 +333,7 @@ public class ResultGUI : MonoBehaviour
 			if(m_pCareerMng!=null)
 			{
 				CareerTreeData pCareerData = m_pCareerMng.GetCurTree();
-				if(pCareerData!=null)
+				if(pCareerData!=null && ClientMain.PLAYMODE == _PlayMode_.PLAY_CAREER)
 				{
 					m_iCurMedalPoint = pCareerData.GetMedalPoint();
 					m_eCareerTreeType = pCareerData.GetTreeType();

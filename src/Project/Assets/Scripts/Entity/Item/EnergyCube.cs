@@ -11,7 +11,8 @@ public class EnergyCube : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		BOCar car = other.transform.root.GetComponent(typeof(BOCar)) as BOCar;
+		// 차의 박스(BOCar가 붙은 오브젝트)만 받는다. 차의 CarCollider 박스도 큐브에 닿는다.
+		BOCar car = other.transform.GetComponent(typeof(BOCar)) as BOCar;
 		if (car != null)
 		{
 			car.PickUpItem(itemType);
