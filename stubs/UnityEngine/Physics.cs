@@ -81,8 +81,8 @@ namespace UnityEngine
 		internal Rigidbody AttachedBody()
 		{
 			for (Transform t = transform; t != null; t = t.m_Parent)
-				if (t.GetComponent(typeof(Rigidbody)) != null)
-					return (Rigidbody)t.GetComponent(typeof(Rigidbody));
+				if (t.rigidbody != null)
+					return t.rigidbody;
 			return null;
 		}
 	}
