@@ -8,6 +8,7 @@ public static class Levels
 	// The car tokens whose prefabs BoResourceManager.AutoLoad asks for.
 	static readonly string[] CARS = { "EWCAR01", "EWCAR02", "EWCAR03", "SAPCAR01", "SAPCAR02" };
 	static readonly string[] CAR_PREFABS = { "play", "pc", "LOD_1_normal", "LOD_1_hyper", "LOD_2_normal" };
+	static readonly string[] TWO_WINGED = { "EWCAR01", "EWCAR02" };
 
 	public static void Install()
 	{
@@ -71,12 +72,29 @@ public static class Levels
 			starter.m_AICarType[i] = EnumCarGameObjectType.CAR_GO_TYPE_EWCAR01;
 	}
 
+	// The AI car checker (start argument `checker`): the Sample's checker scene, the only level of its build, holds
+	// BoAICarChecker alone; its Start builds the car of every row of the AI list from the car and part prefabs.
+	static bool CheckerLevel;
+
+	public static void StartChecker()
+	{
+		DataMng.Init();
+		RegisterParts();
+		CheckerLevel = true;
+		Application.LoadLevel(0);
+	}
+
 	static void Load(int level)
 	{
 		switch (level)
 		{
 			case 0:
 				RegisterCars();
+				if (CheckerLevel)
+				{
+					Make("BoAICarChecker", typeof(BoAICarChecker));
+					break;
+				}
 				Make("ClientMain", typeof(ClientMain), typeof(MngGUI), typeof(LocalNetMng));
 				UnityEngine.Object.DontDestroyOnLoad(Make("LocalGame"));
 				break;
@@ -255,9 +273,20 @@ public static class Levels
 		GameObject root = Make(car, typeof(Rigidbody), typeof(BoxCollider));
 		root.tag = "Player";
 		((BoxCollider)root.GetComponent(typeof(BoxCollider))).size = new Vector3(1.6f, 1f, 3.6f);
-		Painted(Child(Child(Child(root, "Body"), "Model", typeof(Animation)), car + "_body", typeof(MeshRenderer)));
-		foreach (string item in new string[] { "front", "back", "side", "wing", "tire" })
-			Child(root.transform.Find("Body").gameObject, "Item_" + item);
+		GameObject body = Child(root, "Body");
+		GameObject model = Child(body, "Model", typeof(Animation));
+		Painted(Child(model, car + "_body", typeof(MeshRenderer)));
+		foreach (string item in new string[] { "front", "back", "side", "tire" })
+			Child(body, "Item_" + item);
+		// The wing items where GetPartsHierarchyPath names them: a left and a right one on the body meshes of the cars
+		// that BoResourceManager.GetWingCount counts as two-winged, one on the body of the others.
+		Transform[] wings;
+		if (Array.IndexOf(TWO_WINGED, car) >= 0)
+			wings = new Transform[] {
+				Child(Painted(Child(model, car + "_body02", typeof(MeshRenderer))), "Item_wing_L").transform,
+				Child(Painted(Child(model, car + "_body03", typeof(MeshRenderer))), "Item_wing_R").transform };
+		else
+			wings = new Transform[] { Child(body, "Item_wing").transform };
 		Child(root, "blob shadow projector", typeof(Projector));
 		Trigger(Child(root, "Collider"), new Vector3(1.6f, 1f, 3.6f)).AddComponent(typeof(CarCollider));
 		string[] graphics = { "FLWheel", "FRWheel", "BLWheel", "BRWheel" };
@@ -273,7 +302,7 @@ public static class Levels
 			((BOWheel)wheel.GetComponent(typeof(BOWheel))).graphic = graphic.transform;
 			wheels[i] = wheel.transform;
 		}
-		root.AddComponent(typeof(BODummyCar));
+		((BODummyCar)root.AddComponent(typeof(BODummyCar))).WingItemArray = wings;
 		BOCar bo = (BOCar)root.AddComponent(typeof(BOCar));
 		bo.wheelFL = wheels[0];
 		bo.wheelFR = wheels[1];

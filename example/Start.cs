@@ -3,7 +3,8 @@
 //   frames N | tap X Y | drag X1 Y1 X2 Y2 | key NAME | hold NAME N | tilt X Y Z | text STRING | screen | quit
 // and, for what no menu reaches: scene NAME (a scene transit, e.g. scene Premium) and
 // call METHOD ARGS... (a public call of the current scene, e.g. call AskForBuyItem 8001 3).
-// Started with the arguments `track N` it runs track N's level with GameStarter instead of level 0 (the track harness).
+// Started with the arguments `track N` it runs track N's level with GameStarter instead of level 0 (the track harness),
+// with `checker` the AI car checker's level.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -18,6 +19,11 @@ public static class Start
 		if (args.Length == 2 && args[0] == "track")
 		{
 			Levels.StartTrack(int.Parse(args[1]));
+			Run(1);
+		}
+		else if (args.Length == 1 && args[0] == "checker")
+		{
+			Levels.StartChecker();
 			Run(1);
 		}
 		else

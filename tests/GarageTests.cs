@@ -4,7 +4,7 @@ using Xunit;
 // The garage (cars, parts, paint, selling, tech tree) and the shop's buy calls, all answered by the built-in local server.
 public class GarageTests
 {
-	const ushort CAR_2 = 2, CAR_3 = 3, ENGINE_CHIP = 8001, BLUE_PAINT = 5002, FRONT_BUMPER = 10201, CAR_10 = 10;
+	const ushort CAR_2 = 2, CAR_3 = 3, ENGINE_CHIP = 8001, BLUE_PAINT = 5002, FRONT_BUMPER = 10201, CAR_10 = 10, LEFT_WING = 10204;
 
 	// Turns the round menu (main menu or garage) until the item is in the middle, then opens it.
 	static void Open(string item, int frames = 120)
@@ -78,6 +78,16 @@ public class GarageTests
 		Assert.Equal(50, DataMng.m_UserInfo.iBM);
 		Assert.Equal(0u, ItemID(BLUE_PAINT));
 		Assert.Equal(Util.AddAlphaToColor(Util.ColorToInt(0, 0, 255)), DataMng.GetItemMng().GetSelectedCarInfo().iColor);
+
+		// A wing (800 GP, as races would earn them): EWCAR01 has two wing items, and the garage shows its model on both.
+		DataMng.m_UserInfo.iBM += 800;
+		shop.AskForBuyItem(LEFT_WING, 3);
+		GameHost.Frames(5);
+		Assert.Equal(50, DataMng.m_UserInfo.iBM);
+		ToGarage();
+		Transform model = GameObject.Find("Carpoint").transform.GetChild(0).Find("Body/Model");
+		Assert.Equal("EWCAR01_wing_L01(Clone)", model.Find("EWCAR01_body02/Item_wing_L").GetChild(0).name);
+		Assert.Equal("EWCAR01_wing_R01(Clone)", model.Find("EWCAR01_body03/Item_wing_R").GetChild(0).name);
 
 		GameHost.InFreshGame(typeof(GarageTests), nameof(BoughtThingsAreSaved), GameHost.Folder);
 	}

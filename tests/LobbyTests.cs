@@ -2,7 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The network lobby, reached by an invite, with its room made by the local server; and the track harness GameStarter.
+// The network lobby, reached by an invite, with its room made by the local server; the track harness GameStarter and the
+// AI car checker.
 public class LobbyTests
 {
 	// An invite (G2C_INVITE, as the network layer hands it to ClientMain) opens the lobby (Wait); Create → OK makes the
@@ -39,12 +40,37 @@ public class LobbyTests
 	public void TrackHarnessPlacesTheCarsAndRunsTheAILaps()
 	{
 		if (GameHost.Isolate()) return;
-		StringWriter errors = new StringWriter();
+		Assert.DoesNotContain("Exception", StandardError(RunTrackHarness));
+	}
+
+	// The start program's `checker`: BoAICarChecker's level builds the car and parts of every row of the AI list, with
+	// nothing thrown and no part missing ("...calling" lines).
+	[Fact]
+	public void AICarCheckerBuildsTheCarOfEveryRow()
+	{
+		if (GameHost.Isolate()) return;
+		string log = StandardError(() =>
+		{
+			Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("game").FullName);
+			Levels.Install();
+			Levels.StartChecker();
+			GameHost.Frames(1);
+		});
+		Assert.Contains("Count : 480", log);
+		Assert.Contains("CurrentIndex : 480", log);
+		Assert.DoesNotContain("Exception", log);
+		Assert.DoesNotContain("calling", log);
+	}
+
+	// What a run writes on standard error (the stand-in's Debug.Log and the exceptions it reports).
+	static string StandardError(System.Action run)
+	{
+		StringWriter log = new StringWriter();
 		TextWriter stderr = System.Console.Error;
-		System.Console.SetError(errors);
-		try { RunTrackHarness(); }
+		System.Console.SetError(log);
+		try { run(); }
 		finally { System.Console.SetError(stderr); }
-		Assert.DoesNotContain("Exception", errors.ToString());
+		return log.ToString();
 	}
 
 	static void RunTrackHarness()
