@@ -218,11 +218,13 @@ public class CareerTests
 		GameHost.Tap("Start");
 		Load();
 
-		// The AI race their three laps; the player's car, not steered, is last (no finish).
+		// The AI race their three laps and win; the player's car, not steered, leaves the ring and doesn't finish (its
+		// place among AI still on their laps goes by its distance from the path), and is paid as the last.
 		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_PLAY_END, 5000);
-		Assert.Equal(3, Game.GetPlayMng().GetMySelfPlayer().CurRank);
+		Assert.Equal(USER_STATE.STATE_PLAY, Game.GetPlayMng().GetMySelfPlayer().m_eUserState);
+		Assert.True(Game.GetPlayMng().GetMySelfPlayer().CurRank > 0);
 		AwaitText("touch");
-		// The rewards page (the last place: no medal, EF5's GP), and, its messages closed, a touch goes on.
+		// The rewards page (no finish: no medal, EF5's GP of the last place), and, its messages closed, a touch goes on.
 		for (int i = 0; i < 40 && GameHost.Find("You Lose") == null; ++i)
 			GameHost.Seconds(0.25f);
 		Assert.NotNull(GameHost.Find("You Lose"));
