@@ -53,6 +53,16 @@ public class CareerTests
 		GameHost.Frames(60);
 	}
 
+	// Main menu → ProRace (the item above Career).
+	static void OpenProRace()
+	{
+		GameHost.Tap(773, 226);
+		GameHost.Frames(20);
+		GameHost.Tap(775, 320);
+		GameHost.WaitFor(ESceneID.EScene_ProRace);
+		GameHost.Frames(30);
+	}
+
 	// From a race's Start/Race button: the loading screen, tapped when it asks for a touch, to the race.
 	static void Load()
 	{
@@ -160,11 +170,7 @@ public class CareerTests
 		GameHost.Tap(64, 32);
 		GameHost.WaitFor(ESceneID.EScene_Home);
 		GameHost.Frames(30);
-		GameHost.Tap(773, 226);
-		GameHost.Frames(20);
-		GameHost.Tap(775, 320);
-		GameHost.WaitFor(ESceneID.EScene_ProRace);
-		GameHost.Frames(30);
+		OpenProRace();
 		Assert.NotNull(GameHost.Find("From 200pt in the Career mode"));
 		Assert.Null(GameHost.Find("prorace_base_h"));
 		GameHost.Tap(400, 480);
@@ -205,11 +211,7 @@ public class CareerTests
 		DataMng.GetCareerMng().SetMedalResult(4, eCareerPrizeType.Prize_GOLD);
 		int gp = DataMng.m_UserInfo.iBM;
 
-		GameHost.Tap(773, 226);
-		GameHost.Frames(20);
-		GameHost.Tap(775, 320);
-		GameHost.WaitFor(ESceneID.EScene_ProRace);
-		GameHost.Frames(30);
+		OpenProRace();
 		GameHost.Tap("prorace_base_h");
 		GameHost.Frames(30);
 		SceneReady room = ClientMain.GetScene(ESceneID.EScene_Ready) as SceneReady;
