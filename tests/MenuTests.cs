@@ -69,12 +69,17 @@ public class MenuTests
 		if (GameHost.Isolate()) return;
 		GameHost.Boot();
 		GameHost.SignIn();
+		DataMng.GetCareerMng().SetMedalResult(1, eCareerPrizeType.Prize_GOLD);
+		DataMng.GetCareerMng().SetMedalResult(2, eCareerPrizeType.Prize_Copper);
 		Menu(-2);
 		GameHost.WaitFor(ESceneID.EScene_Profile);
 		GameHost.Frames(10);
 		Assert.NotNull(GameHost.Find("PLAYER"));
 		Assert.NotNull(GameHost.Find("LV. " + DataMng.m_UserInfo.GetLevel()));
 		Assert.NotNull(GameHost.Find(DataMng.m_UserInfo.iBM.ToString()));
+		// Each medal's count is the label drawn right after it.
+		int gold = Player.Drawn.IndexOf(GameHost.Find("career_medal_gold"));
+		Assert.Equal(new[] { "1", "0", "1" }, new[] { Player.Drawn[gold + 1].Text, Player.Drawn[gold + 3].Text, Player.Drawn[gold + 5].Text });
 		GameHost.Tap(64, 32);
 		GameHost.WaitFor(ESceneID.EScene_Home);
 	}

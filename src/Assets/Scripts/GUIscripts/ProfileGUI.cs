@@ -419,12 +419,12 @@ public class ProfileGUI : MonoBehaviour
 		m_pCareerMng = DataMng.GetCareerMng();
 		if (m_pCareerMng != null)
 		{
-			m_strMedalGold = (m_pCareerMng.GetAllMedalCount(0) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[0] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[0] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[0]).ToString();
-			m_strMedalSilver = (m_pCareerMng.GetAllMedalCount(1) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[1] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[1] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[1]).ToString();
-			m_strMedalBronze = (m_pCareerMng.GetAllMedalCount(2) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[2] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[2] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[2]).ToString();
-			m_strTrophyGold = m_pCareerMng.GetAllTrophyCount(0).ToString();
-			m_strTrophysilver = m_pCareerMng.GetAllTrophyCount(1).ToString();
-			m_strTrophyBronze = m_pCareerMng.GetAllTrophyCount(2).ToString();
+			m_strMedalGold = (m_pCareerMng.GetAllMedalCount((int)eCareerPrizeType.Prize_GOLD) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[0] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[0] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[0]).ToString();
+			m_strMedalSilver = (m_pCareerMng.GetAllMedalCount((int)eCareerPrizeType.Prize_SILVER) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[1] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[1] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[1]).ToString();
+			m_strMedalBronze = (m_pCareerMng.GetAllMedalCount((int)eCareerPrizeType.Prize_Copper) + DataMng.m_GameRecord.m_RecordData.EF1_ProRaace.ProRaceTotalMedalCount[2] + DataMng.m_GameRecord.m_RecordData.EF3_ProRaace.ProRaceTotalMedalCount[2] + DataMng.m_GameRecord.m_RecordData.EF5_ProRaace.ProRaceTotalMedalCount[2]).ToString();
+			m_strTrophyGold = m_pCareerMng.GetAllTrophyCount((int)eCareerPrizeType.Prize_GOLD).ToString();
+			m_strTrophysilver = m_pCareerMng.GetAllTrophyCount((int)eCareerPrizeType.Prize_SILVER).ToString();
+			m_strTrophyBronze = m_pCareerMng.GetAllTrophyCount((int)eCareerPrizeType.Prize_Copper).ToString();
 			int iProgress = (int)(m_pCareerMng.GetCareerProgress() * 10000f);
 			m_strCareerProgress = iProgress * 0.01f + "%";
 		}
