@@ -48,7 +48,7 @@ public class CareerTests
 		GameHost.WaitFor(ESceneID.EScene_Career);
 		GameHost.Frames(60);
 		CloseMessages();
-		GUIRecord tree = Player.Drawn.FindAll(r => r.Image == "Button/itembase_n")[n];
+		GUIRecord tree = Player.Drawn.FindAll(r => r.Image == "Button/itembase_n" || r.Image == "Button/careerbase_n")[n];
 		GameHost.Tap(tree.Rect.x + 64f, tree.Rect.y + 64f);
 		GameHost.Frames(60);
 	}
@@ -148,6 +148,63 @@ public class CareerTests
 		Assert.NotNull(GameHost.Find("career_medal_gold"));
 		Assert.NotNull(GameHost.Find("100 pt"));
 		Assert.True(DataMng.GetCareerMng().GetCareerTreeData(4).IsActive());
+	}
+
+	// The grand prix (tree 6, open from 200 medal points; its stages here one lap each): Race starts its three races one
+	// after another, the next from the way back through the career; only the third gives the prize, stored on the tree
+	// as a trophy (no medal points).
+	[Fact]
+	public void AGrandPrixRunsItsThreeRacesAndOnlyTheThirdGivesItsTrophy()
+	{
+		if (GameHost.Isolate()) return;
+		GameHost.Boot();
+		GameHost.SignIn();
+		CareerMng career = DataMng.GetCareerMng();
+		career.SetMedalResult(1, eCareerPrizeType.Prize_GOLD);
+		career.SetMedalResult(4, eCareerPrizeType.Prize_GOLD);
+		foreach (CareerStageData stage in career.GetCSDfromLinkedTree(6))
+			DataMng.GetTrackList().GetTrackInfo((int)stage.TrackIndex).MaxLaps = 1;
+		OpenCareerTree(5);
+		GameHost.Tap("Race");
+		GameHost.Frames(60);
+		GameHost.Tap("Race");
+		for (uint race = 0; race < 2; ++race)
+		{
+			Load();
+			Assert.Equal(race, career.GetCurrentTreeSubIndex());
+			DriveToTheFinish();
+			Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_RETRY_CHOICE, 100);
+			Assert.True(career.IsLastStageClear());
+			Assert.Equal(eCareerPrizeType.Prize_None, career.GetLastPrize());
+			Assert.False(career.GetCareerTreeData(6).IsClear());
+			for (int i = 0; i < 40 && career.GetCurrentTreeSubIndex() == race; ++i)
+				GameHost.Seconds(0.25f);
+			GameHost.Frames(30);
+			CloseMessages();	// the achievements that the two golds of the setup clear
+		}
+		Load();
+		DriveToTheFinish();
+		Until(EGAME_STAGE_STATUS.ESTAGE_STATUS_RETRY_CHOICE, 100);
+		eCareerPrizeType trophy = career.GetLastPrize();
+		Assert.NotEqual(eCareerPrizeType.Prize_None, trophy);
+		// Its result pages, each gone on with a touch: the rewards page shows the trophy.
+		string image = new string[] { "career_trophy_gold", "career_trophy_silver", "career_trophy_bronze" }[(int)trophy - 1];
+		bool shown = false;
+		for (int i = 0; i < 160 && GameHost.Scene != ESceneID.EScene_Career; ++i)
+		{
+			CloseMessages();
+			shown |= GameHost.Find(image) != null;
+			if (GameHost.Find("touch") != null)
+				GameHost.Tap("touch");
+			GameHost.Seconds(0.25f);
+		}
+		Assert.True(shown);
+		AwaitScene(ESceneID.EScene_Career);
+		CloseMessages();
+		Assert.NotNull(GameHost.Find(image));
+		Assert.Equal(trophy, career.GetCareerTreeData(6).GetPrize());
+		Assert.Equal(1, career.GetAllTrophyCount((int)trophy));
+		Assert.Equal(200, career.GetAllMedalPoint());
 	}
 
 	// A stage whose medal points aren't there yet shows its lock and no Race button; the pro race's EF5 needs 200 career points.

@@ -160,11 +160,11 @@ namespace UnityEngine
 			return new Rect(x0, y0, x1 - x0, y1 - y0);
 		}
 
-		// A rect in the current group that the open groups leave nothing of is not drawn.
+		// A rect in the current group that the open groups leave nothing of is not drawn (a negative size draws mirrored).
 		static bool Visible(Rect r)
 		{
-			Vector2 a = Unclip(new Vector2(r.x, r.y));
-			Rect v = Intersect(Top.Visible, new Rect(a.x, a.y, r.width, r.height));
+			Vector2 a = Unclip(new Vector2(Math.Min(r.x, r.x + r.width), Math.Min(r.y, r.y + r.height)));
+			Rect v = Intersect(Top.Visible, new Rect(a.x, a.y, Math.Abs(r.width), Math.Abs(r.height)));
 			return v.width > 0f && v.height > 0f;
 		}
 
