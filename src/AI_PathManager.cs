@@ -68,7 +68,7 @@ public class AI_PathManager
 
 				if(aiPath.m_PathType == PathType.PATHTYPE_EXTRA && WayPointIndex == numPaths-1 )
 				{
-					aiPath.m_ExtraEndToMainPathIndex = GetIndexCloselyMainRoad(childTrans) + 1;
+					aiPath.m_ExtraEndToMainPathIndex = (GetIndexCloselyMainRoad(childTrans) + 1) % (m_PathList[0] as AI_Path).GetCount();
 					aiPath.m_ExtraEndToMainPath = GetMainWayPointByIndex(aiPath.m_ExtraEndToMainPathIndex);
 				}
 
