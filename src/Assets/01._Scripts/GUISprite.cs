@@ -46,7 +46,7 @@ public class GUISprite
 				}
 				else
 				{
-					m_iCount = SpriteCount;
+					m_iCount = SpriteCount - 1;
 				}
 			}
 			m_retTexture.x = -1 * SpriteWidth * m_iCount;
