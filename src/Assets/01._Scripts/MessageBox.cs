@@ -177,7 +177,7 @@ public class MessageBox : MonoBehaviour
 			// 웹에서는 엔터키 처리를 Input 으로 한다
 			if(MngGUI.GUIPLATFORMTYPE == GUI_PLATFORMTYPE.TYPE_WEB)
 			{
-				if(Input.GetKeyUp(KeyCode.Return))
+				if(Input.GetKeyUp(KeyCode.Return) && Event.current.type == EventType.Repaint)
 				{
 					SoundGUI.PlayEffect("ButtonClick");
 					if(m_delOK != null)
