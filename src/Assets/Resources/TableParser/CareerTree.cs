@@ -251,11 +251,11 @@ public class CareerTree : ResMng
         CareerTreeData[] treeList = GetAllTreeData();
         foreach (CareerTreeData data in treeList)
         {
-            if (iCnt >= 100)
-                break;
+            iCnt = (int)data.Index - 1;
+            if (iCnt < 0 || iCnt >= 100)
+                continue;
 
             CareerInfo.btMedalInfo[iCnt] = (byte)data.GetPrize();
-            iCnt++;
         }
 
         return CareerInfo;
