@@ -1496,7 +1496,8 @@ public class Car : Entity
 			respawnPoint = tmp.ReSpawnPoint;
 			respawnForward = tmp.ReSpawnForward;
 
-			gamePlayer.NumLife--;
+			if (gamePlayer != null)
+				gamePlayer.NumLife--;
 			Explosion(false);
 		}
 	} 
