@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -169,17 +170,27 @@ class AI_MapObject
 
     private void AddMonoRail(float fLength, Vector3 Pos)
     {
-        m_MonoRailList.Add(fLength, Pos);
+        m_MonoRailList.Add(UniqueKey(m_MonoRailList, fLength), Pos);
     }
 
     private void AddMagnetic(float fLength, Vector3 Pos)
     {
-        m_MagneticFieldPosList.Add(fLength, Pos);
+        m_MagneticFieldPosList.Add(UniqueKey(m_MagneticFieldPosList, fLength), Pos);
     }
    
     private void AddMapItem(float fLength, CubeItem item)
     {
-        m_CubeItemPosList.Add(fLength, item);
+        m_CubeItemPosList.Add(UniqueKey(m_CubeItemPosList, fLength), item);
+    }
+
+    private static float UniqueKey(SortedList list, float fKey)
+    {
+        while (list.ContainsKey(fKey))
+        {
+            int bits = BitConverter.ToInt32(BitConverter.GetBytes(fKey), 0);
+            fKey = BitConverter.ToSingle(BitConverter.GetBytes(bits + 1), 0);
+        }
+        return fKey;
     }
 
     private bool AddItem(Collider[] pCollider, Vector3 CurCarPos, Vector3 MoveDir, ColliderType eType)
