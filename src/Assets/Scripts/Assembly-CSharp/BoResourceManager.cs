@@ -129,14 +129,20 @@ public class BoResourceManager
 
         BoVisualPartsAssetBundle pPartsAB = s_pVisualPartsHashTable[uIndex] as BoVisualPartsAssetBundle;
 
-        pPartsAB.m_pWWW.assetBundle.Unload(true);
+        if (pPartsAB.m_pWWW != null)
+        {
+            pPartsAB.m_pWWW.assetBundle.Unload(true);
+        }
         pPartsAB.m_pResourceGameObject = null;
 
         if (pPartsAB.m_ePartsType == EnumCarPartsType.CAR_PARTS_TYPE_WING_LEFT)
         {
             BoVisualPartsAssetBundle pPartsRightWing = s_pOnlyRightWingVisualPartsHashTable[uIndex] as BoVisualPartsAssetBundle;
 
-            pPartsRightWing.m_pWWW.assetBundle.Unload(true);
+            if (pPartsRightWing.m_pWWW != null)
+            {
+                pPartsRightWing.m_pWWW.assetBundle.Unload(true);
+            }
             pPartsRightWing.m_pResourceGameObject = null;
 
             s_pOnlyRightWingVisualPartsHashTable.Remove(uIndex);
@@ -145,7 +151,10 @@ public class BoResourceManager
         {
             BoVisualPartsAssetBundle pPartsRearWheel = s_pOnlyRearWheelVisualPartsHashTable[uIndex] as BoVisualPartsAssetBundle;
 
-            pPartsRearWheel.m_pWWW.assetBundle.Unload(true);
+            if (pPartsRearWheel.m_pWWW != null)
+            {
+                pPartsRearWheel.m_pWWW.assetBundle.Unload(true);
+            }
             pPartsRearWheel.m_pResourceGameObject = null;
 
             s_pOnlyRearWheelVisualPartsHashTable.Remove(uIndex);
@@ -976,7 +985,7 @@ public class BoResourceManager
 
     public static void RegisterParts(uint uIndex, ref BoVisualPartsAssetBundle pVisualParts)
     {
-        if (GetPartsGameObject(uIndex) != null)
+        if (s_pVisualPartsHashTable.Contains(uIndex))
         {
             Debug.LogError("Already exist...calling Alex!!");
             return;
