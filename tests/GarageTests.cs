@@ -79,8 +79,9 @@ public class GarageTests
 		Assert.Equal(0u, ItemID(BLUE_PAINT));
 		Assert.Equal(Util.AddAlphaToColor(Util.ColorToInt(0, 0, 255)), DataMng.GetItemMng().GetSelectedCarInfo().iColor);
 
-		// A wing (800 GP, as races would earn them): EWCAR01 has two wing items, and the garage shows its model on both.
+		// Buy and fit a wing (800 GP, as races would earn them): EWCAR01 has two wing items, and the garage shows its model on both.
 		DataMng.m_UserInfo.iBM += 800;
+		shop.SetBuyAndEquip();
 		shop.AskForBuyItem(LEFT_WING, 3);
 		GameHost.Frames(5);
 		Assert.Equal(50, DataMng.m_UserInfo.iBM);

@@ -232,6 +232,7 @@ internal class SceneShop : SceneRoot
     {
         if (m_bBuyAndEquip == false)
             return;
+        m_bBuyAndEquip = false;
 
         ItemMng.ItemData itemData = DataMng.GetItemMng().GetItemData(pBuyItem.uiItemIndex);
         GS_ST._CAR_PARTS_ eType = DataMng.GetItemMng().FindCarPart(pBuyItem.uiItemID);
@@ -286,6 +287,7 @@ internal class SceneShop : SceneRoot
     {
         if (m_bBuyAndEquip == false)
             return;
+        m_bBuyAndEquip = false;
 
         DataMng.GetGarageMng().AskForSelectDefaultCar(pDefaultCar.uiCarID);
     }
