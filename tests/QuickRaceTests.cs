@@ -83,6 +83,7 @@ public class QuickRaceTests
 		Assert.Equal(ESceneID.EScene_QuickRace, GameHost.Scene);
 		GameHost.Frames(30);
 		Assert.NotNull(GameHost.Find("Race"));
+		Assert.NotNull(GameHost.Find("2"));	// the chosen laps
 	}
 
 	static void Escape()

@@ -207,7 +207,7 @@ public class QuickRaceGUI : MonoBehaviour
 			ChangeMap(0);
 			ChangeCar(0);
 			ChangeMode(0);
-			ChangeLap(2);
+			ChangeLap(0);
 		}
 		
 		if(SoundGUI.GetCurrentBGMName() != "TITLE")

@@ -13,7 +13,7 @@ internal class SceneQuickRace : SceneRoot {
 	int		     m_SelectedMap;
 	int		     m_SelectedMode;
 	int 	     m_SelectedCar;
-	int		     m_SelectedLap;	
+	int		     m_SelectedLap = 2;	
 	
 	string[]		MapName;
     string[]		CarName;
