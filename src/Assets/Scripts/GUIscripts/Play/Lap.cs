@@ -9,6 +9,7 @@ public class LapTimeGUI : MonoBehaviour
 	public Rect m_retCenterGroup;
 	
 	int m_CurHorizontalRes;
+	bool m_bRatioLayout = false;
 	
 	private int m_iCurLap = 1;
 	private int m_iMaxLap = 1;
@@ -168,9 +169,10 @@ public class LapTimeGUI : MonoBehaviour
 	
 	private void ReSetGUIPosition ()
 	{		
-		if (m_CurHorizontalRes != Screen.width)
+		if (m_CurHorizontalRes != Screen.width || !m_bRatioLayout)
 		{
 			m_CurHorizontalRes = Screen.width;
+			m_bRatioLayout = true;
 			
 			/* 센터 랩타임 */
 			float fX = ((Screen.width / 2) - 85);
@@ -188,9 +190,10 @@ public class LapTimeGUI : MonoBehaviour
 
 	private void InitGUIPostion ()
 	{		
-		if (m_CurHorizontalRes != Screen.width)
+		if (m_CurHorizontalRes != Screen.width || m_bRatioLayout)
 		{
 			m_CurHorizontalRes = Screen.width;
+			m_bRatioLayout = false;
 			
 			/* 센터 랩타임 */
 			m_retCenterGroup 	= new Rect(395, 200, 170, 96);
