@@ -1065,6 +1065,7 @@ public class BoVisualEntity
         if (bOK == true)
         {
             Util.EnableAllGameObject(ref pCarGo);
+            m_bIsActive = true;
 
             // 카매니저에서만 처리 project manager에서는 호출됨....
             SetForceLOD(2);
