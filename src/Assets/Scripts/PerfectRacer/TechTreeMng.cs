@@ -295,7 +295,7 @@ public class TechTreeMng : ResMng
         add.uiCarID = pSkillAdd.uiCarID;
         TechTree techTree = this.GetTechTree(add.uiCarID);
         Skill skill = techTree.GetSkill(pSkillAdd.btRow, pSkillAdd.btCol);
-        if (skill.GetSkillPoint() >= 5)
+        if ((skill != null) && (skill.GetSkillPoint() >= 5))
         {
             add.btRet = 0;
         }
@@ -415,7 +415,7 @@ public class TechTreeMng : ResMng
             {
                 if (this.IsSelfSkill((uint) curTechActiveSkillByEvent[i].GetSkillIndex()))
                 {
-                    break;
+                    continue;
                 }
                 ClientMain.DebugMsg(Skillevent.ToString() + " " + curTechActiveSkillByEvent[i].GetSkillIndex());
                 this.UseSkill((uint) curTechActiveSkillByEvent[i].GetSkillIndex());
