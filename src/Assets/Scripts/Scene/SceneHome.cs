@@ -429,7 +429,12 @@ internal class SceneHome : SceneRoot
 
     public void AskForLogin(uint iCharIndex)
     {
-        GS_ST.EfUserCommonInfo oUserInfo = (GS_ST.EfUserCommonInfo)GetUserList(iCharIndex);
+        object oUserObj = GetUserList(iCharIndex);
+        if (oUserObj == null)
+        {
+            return;
+        }
+        GS_ST.EfUserCommonInfo oUserInfo = (GS_ST.EfUserCommonInfo)oUserObj;
 
         // ·Î±×ÀÎ ÆÐÅ¶À» º¸³½´Ù.
         GS_ST.CG_Login Login = new GS_ST.CG_Login();
