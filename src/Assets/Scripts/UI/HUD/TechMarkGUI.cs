@@ -8,6 +8,7 @@ public class TechMarkGUI : MonoBehaviour
 	//                                 위 치
 	//------------------------------------------------------------------------------
 	private int						m_CurHorizontalRes = 0;
+	private bool					m_bRatioLayout = false;
 
 	private Rect					m_retTechMarkGroup;
 	private Rect					m_retTechMarkBase;
@@ -100,8 +101,9 @@ public class TechMarkGUI : MonoBehaviour
 	//------------------------------------------------------------------------------
 	private void ReSetGUIPosition()
 	{		
-		if(m_CurHorizontalRes == Screen.width) { return; }
+		if(m_bRatioLayout && m_CurHorizontalRes == Screen.width) { return; }
 		m_CurHorizontalRes = Screen.width;
+		m_bRatioLayout = true;
 
 		float xPos = Screen.width / 2 - 320;
 		float yPos = Screen.height / 2 - 64;
@@ -119,8 +121,9 @@ public class TechMarkGUI : MonoBehaviour
 
 	private void InitGUIPostion()
 	{
-		if(m_CurHorizontalRes == Screen.width) { return; }
+		if(!m_bRatioLayout && m_CurHorizontalRes == Screen.width) { return; }
 		m_CurHorizontalRes = Screen.width;
+		m_bRatioLayout = false;
 
 		m_fCenterX = MngGUI.m_nativeHorizontalRes / 2.0f;
 		m_retTechSlot = new Rect[10];
