@@ -11,6 +11,7 @@ public class TrafficMarkGUI : MonoBehaviour
 	public Rect					m_retMark;
 
 	private int					m_CurHorizontalRes = 0;
+	private bool				m_bRatioLayout = false;
 
 	//------------------------------------------------------------------------------
 	//                                 Resources Data
@@ -60,8 +61,9 @@ public class TrafficMarkGUI : MonoBehaviour
 	//-----------------------------------------------------------------------------
 	private void ReSetGUIPosition()
 	{
-		if(m_CurHorizontalRes == Screen.width) { return; }
+		if(m_bRatioLayout && m_CurHorizontalRes == Screen.width) { return; }
 		m_CurHorizontalRes = Screen.width;
+		m_bRatioLayout = true;
 		
 		float xPos = Screen.width / 2 - 256;
 		float yPos = Screen.height / 2 / 2 - 64;
@@ -69,8 +71,9 @@ public class TrafficMarkGUI : MonoBehaviour
 	}
 	private void InitGUIPostion()
 	{
-		if(m_CurHorizontalRes == Screen.width) { return; }
+		if(!m_bRatioLayout && m_CurHorizontalRes == Screen.width) { return; }
 		m_CurHorizontalRes = Screen.width;
+		m_bRatioLayout = false;
 		
 		m_retMainGroup = new Rect(
 			224,
