@@ -399,11 +399,11 @@ public class BODummyCar : DummyCar
 					if(normalBoosterWarnSound.isPlaying == true)
 					{
 						normalBoosterWarnSound.Stop();
+					}
 						
-						if(trafficMarkGUI != null)
-						{
-							trafficMarkGUI.SetWarnNormalBooster(false);
-						}
+					if(trafficMarkGUI != null)
+					{
+						trafficMarkGUI.SetWarnNormalBooster(false);
 					}
 			}
 		}
@@ -419,11 +419,11 @@ public class BODummyCar : DummyCar
 				if(normalBoosterWarnSound.isPlaying == true)
 				{
 					normalBoosterWarnSound.Stop();
+				}
 					
-					if(trafficMarkGUI != null)
-					{
-						trafficMarkGUI.SetWarnNormalBooster(false);
-					}
+				if(trafficMarkGUI != null)
+				{
+					trafficMarkGUI.SetWarnNormalBooster(false);
 				}
 		}
 	}
