@@ -81,6 +81,8 @@ public class Util
 			{
 				for ( int i = 0; i < tempArr.Length; ++i )
 				{
+					if ( tempArr[ i ] == temp )
+						continue;
 					ParticleEmitter cPtclEmit = tempArr[ i ] as ParticleEmitter;
 					cPtclEmit.minEmission *= rRatio;
 					cPtclEmit.maxEmission *= rRatio;
