@@ -1278,8 +1278,11 @@ public class ResultGUI : MonoBehaviour
 				{
 					if(pOneRank.m_PlayerUID == pResult[j].uiUID )
 					{
-						m_iProRaceExp		= pResult[j].iAddExp;  
-						m_iProRaceGp		= pResult[j].iAddGP;  
+						if(pOneRank.m_bMySelfPlayer)
+						{
+							m_iProRaceExp		= pResult[j].iAddExp;  
+							m_iProRaceGp		= pResult[j].iAddGP;  
+						}
 						
 						
 						m_eRank[i].Exp = pResult[j].iAddExp.ToString();
@@ -1296,14 +1299,8 @@ public class ResultGUI : MonoBehaviour
 			
 			if(m_bTeam && m_TeamResult != null)
 			{
-				int nHalfCount = m_eRank.Length/2;
-				if(nHalfCount < 1)
-				{
-					nHalfCount = 1;
-				}
-				
-				m_eRankWin	= new UIRank[nHalfCount];
-				m_eRankLose	= new UIRank[nHalfCount];
+				m_eRankWin	= new UIRank[m_eRank.Length];
+				m_eRankLose	= new UIRank[m_eRank.Length];
 				
 				int nWinTeamCount		= 0;
 				int nLoseTeamCount		= 0;
@@ -1321,6 +1318,9 @@ public class ResultGUI : MonoBehaviour
 						nLoseTeamCount++;
 					}
 				}
+				
+				Array.Resize(ref m_eRankWin, nWinTeamCount);
+				Array.Resize(ref m_eRankLose, nLoseTeamCount);
 			}
 		}
 	}
