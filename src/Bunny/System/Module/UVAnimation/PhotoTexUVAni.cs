@@ -150,7 +150,7 @@ public class PhotoTexUVAni : MonoBehaviour {
 	
 	void Update()
 	{
-		m_rTimeValue -= Time.fixedDeltaTime;		
+		m_rTimeValue -= Time.deltaTime;		
 		if(m_rTimeValue <0.0f)
 		{
 			if(m_bIsStop == false)
