@@ -146,6 +146,9 @@ public class ScrollingTexUVAni : MonoBehaviour {
 		
 		m_rTimeValue = IntervalTime;
 		
+		m_vecCurrentStartPixel.x = StartPixel.x;
+		m_vecCurrentStartPixel.y = m_iSizeY - StartPixel.y - PieceTexelHeight;
+		
 		m_vecCurrentStartUV.x = (float) StartPixel.x / m_iSizeX;
 		m_vecCurrentStartUV.y = (m_iSizeY - StartPixel.y - PieceTexelHeight) / m_iSizeY;
 
