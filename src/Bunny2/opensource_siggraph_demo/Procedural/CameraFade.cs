@@ -58,7 +58,7 @@ public class CameraFade : MonoBehaviour
 	{
 		if (AutoStartFadeInScene || m_bIsPlaying)
 		{
-			if (((m_iFadeDirection == -1 && m_rCurrentAlpha > m_rTargetAlpha)
+			if (Event.current.type == EventType.Repaint && ((m_iFadeDirection == -1 && m_rCurrentAlpha > m_rTargetAlpha)
 				|| (m_iFadeDirection == 1 && m_rCurrentAlpha < m_rTargetAlpha)))
 			{
 				m_rCurrentAlpha += (m_iFadeDirection * m_rAlphaDifference) * (Time.deltaTime / m_rCurrentDuration);
