@@ -716,10 +716,11 @@ public class ItemMng
     {
         ItemData[] NewData = WinUtil.UTableToST<ItemData>(oTable);
         foreach (ItemData Temp in NewData)
+            m_ItemList.Add(Temp.Index, Temp);
+        foreach (ItemData Temp in NewData)
         {
             Temp.ToApplyCarIndex = MakeApplyCarIndex(Temp);
             Temp.AttachPart = (int)MakeAttachedPart(Temp);
-            m_ItemList.Add(Temp.Index, Temp);
         }
     }
     UInt16[] MakeApplyCarIndex(ItemData item)
