@@ -201,7 +201,7 @@ public class HomeGUI : MonoBehaviour {
 				{
 					for(int ii = 0; ii < m_MenuItem.Length; ii++)
 					{
-						if(m_MenuItem[ii].Name == "QuickRace" || m_MenuItem[ii].Name == "Option")
+						if(m_MenuItem[ii].Name != "QuickRace" && m_MenuItem[ii].Name != "Option")
 							m_MenuItem[ii].Active = false;
 					}
 				}
