@@ -2288,7 +2288,7 @@ public class GarageGUI : MonoBehaviour
 		
 		Debug.Log("Default : " + DefaultWheel);
 		
-		if(info.uiWheel != 0 || info.uiWheel == DefaultWheel)
+		if(info.uiWheel != 0 && info.uiWheel != DefaultWheel)
 		{
 			Debug.Log("...............");
 			return true;
