@@ -658,10 +658,11 @@ public class EFServerPacketProc
         if (ClientMain.PLAYMODE == _PlayMode_.PLAY_CAREER && MemberCnt > 1)
         {
             CareerStageData stageData = DataMng.GetCareerMng().GetCurCSD();
+            int iMember = 1;
             for (int i = 0; i < MAX_JOIN_AI; i++)
             {
                 if (stageData.JoinAI[i] != 0)
-                    SendData[i + 1] = DataMng.GetAIList().GetAIMember(0,
+                    SendData[iMember++] = DataMng.GetAIList().GetAIMember(0,
                                                                       stageData.JoinAI[i],
                                                                       (byte)(i + 1),
                                                                       10001 + i,
