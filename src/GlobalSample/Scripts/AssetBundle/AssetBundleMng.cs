@@ -51,7 +51,7 @@ public class AssetBundleMng {
 
     public static IEnumerator LoadBundle(string bundlename)
     {
-		Bundle bundle = Find(bundlename);
+		Bundle bundle = Find(bundlename.Remove(bundlename.LastIndexOf(".")));
 
 		if(bundle == null)
 		{
