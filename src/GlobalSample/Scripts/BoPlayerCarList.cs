@@ -46,6 +46,7 @@ public class BoPlayerCarList
 		if (pPartsAssetBundle == null)
 		{
 			Debug.LogError("Failed file load...calling Alex!!!" + strFileName);
+			return false;
 		}
 		
 		BoUserCarVisualInfo pUserCarInfoRef = BoPlayerCarList.GetPlayerCarVisualInfo(iVisibleCarIndex);
@@ -142,6 +143,7 @@ public class BoPlayerCarList
 		if (pPartsAssetBundle == null)
 		{
 			Debug.LogError("Failed file load...calling Alex!!!" + strFileName);
+			return false;
 		}
 		
 		BoUserCarVisualInfo pUserCarInfoRef = BoPlayerCarList.GetPlayerCarVisualInfo(iVisibleCarIndex);
