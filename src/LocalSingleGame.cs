@@ -165,7 +165,7 @@ public class LocalSingleGame : LocalGame
         {
             curRank++;
 
-            SetFinalRank(uid, curRank, WinUtil.ConvertFloatToServerTime(myPlayerInfo.gamePlayer.GetCurRecord()));
+            SetFinalRank(uid, curRank, WinUtil.ConvertFloatToServerTime(FindPlayerInfo(uid).gamePlayer.GetCurRecord()));
 
             if (uid == myPlayerInfo.uID)
                 SendGameResult();
