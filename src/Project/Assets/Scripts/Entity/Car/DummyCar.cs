@@ -100,10 +100,13 @@ public class DummyCar : MonoBehaviour {
 
 		if (brakeLight == null)
 		{
-			GameObject obj = GameObject.Find("brake_light");
-			if (obj != null)
+			foreach (Component c in GetComponentsInChildren(typeof(Transform)))
 			{
-				brakeLight = obj.transform;
+				if (c.name == "brake_light")
+				{
+					brakeLight = c.transform;
+					break;
+				}
 			}
 			Util.SetActive(brakeLight, false);
 		}
