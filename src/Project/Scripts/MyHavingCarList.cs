@@ -72,7 +72,7 @@ public class MyHavingCarList : ResMng
                 return pCarInfo;
         }
 
-        return pCarInfo;
+        return new GS_ST.EfCarInfo();
     }
 
     //=============================================================================
@@ -173,7 +173,7 @@ public class MyHavingCarList : ResMng
 
     public uint GetIndexByPart(uint CarID, GS_ST._CAR_PARTS_ ePart)
     {
-        GS_ST.EfCarInfo pCarInfo = (GS_ST.EfCarInfo)GetDataByIndex(DataMng.m_UserInfo.uiCarID);
+        GS_ST.EfCarInfo pCarInfo = (GS_ST.EfCarInfo)GetDataByIndex(CarID);
         switch (ePart)
         {
             case GS_ST._CAR_PARTS_.CP_DECAL: return pCarInfo.uiDecal;
