@@ -92,7 +92,7 @@ public class Referee
         foreach ( GamePlayer player in playerList )
         {
             if ( player.CurRank == 1 )
-                return myPlayer.GetFinalRecord() - player.GetFinalRecord();
+                return ( player.IsGoal_IN() ? player.GetFinalRecord() : player.GetCurRecord() ) - myPlayer.GetFinalRecord();
         }
         return 0.0f;
     }
