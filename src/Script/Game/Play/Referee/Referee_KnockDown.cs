@@ -84,9 +84,10 @@ public class Referee_KnockDown : Referee
 
     private void EndUserNockDown()
     {
+        int iEndOrder = GetEndOrder();
         foreach ( GamePlayer player in playerList )
         {
-            if ( player.CurRank + 1 == GetEndOrder() )
+            if ( player.CurRank + 1 == iEndOrder )
             {
                 player.m_eUserState = USER_STATE.STATE_KNOCKDOWN_OUT;
                 player.StopCar();
