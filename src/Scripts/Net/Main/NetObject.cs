@@ -65,10 +65,11 @@ public class NetObject
 				//Message Event Thread Create
 				m_cRecvThread = new Thread(new ThreadStart(MsgReceive));
 				m_cRecvThread.IsBackground = true;
-				m_cRecvThread.Start();
 
 				//Thread State
 				m_bThreadStop = false;
+
+				m_cRecvThread.Start();
 
 				return true;
 			}
@@ -156,6 +157,8 @@ public class NetObject
 					byte[] buf = new Byte[g_iHeaderSize];
 
 					int recvlen = m_NetStream.Read(buf, 0, g_iHeaderSize - m_iInBufferLen);
+					if( recvlen == 0 )
+						break;
 
 					memcpy(ref m_bInBuffer, m_iInBufferLen, buf, recvlen);
 
@@ -186,12 +189,17 @@ public class NetObject
 						continue;
 					}
 
+					if( stPacketHeader.siSize > m_bInBuffer.Length )
+						Array.Resize(ref m_bInBuffer, stPacketHeader.siSize);
+
 					if( m_iInBufferLen < stPacketHeader.siSize )
 					{
 						int iNeedLen = stPacketHeader.siSize - m_iInBufferLen;
 
 						byte[] bDataRecv = new Byte[iNeedLen];
 						int recvlen = m_NetStream.Read(bDataRecv, 0, iNeedLen);
+						if( recvlen == 0 )
+							break;
 
 						memcpy(ref m_bInBuffer, m_iInBufferLen, bDataRecv, recvlen);
 
