@@ -590,7 +590,7 @@ public class PlayMng
 					
 					if( pOther.m_eUserState != USER_STATE.STATE_QUIT )
 					{
-						if( player != pOther && player.GetCarPtr() != null )
+						if( player != pOther && player.GetCarPtr() != null && pOther.GetCarPtr() != null )
 						{
 							BoxCollider test = ( (Transform)player.GetCarPtr().transform ).GetComponent(typeof(BoxCollider)) as BoxCollider;
 							BoxCollider Othertest = ( (Transform)pOther.GetCarPtr().transform ).GetComponent(typeof(BoxCollider)) as BoxCollider;
