@@ -24,6 +24,9 @@ public class SignInTests
 		Assert.Equal(1, DataMng.GetItemMng().GetMyHavingCarList().GetCount());
 		Assert.NotNull(GameHost.Find("MenuIcon/menu_career_n"));
 		Assert.True(File.Exists(Path.Combine(GameHost.Folder, "Data00.itb")));
+		// A car save cut off in its next record (as by a write that stopped) still loads its whole records.
+		using (FileStream cars = File.Open(Path.Combine(GameHost.Folder, "Data02.itb"), FileMode.Append))
+			cars.Write(new byte[3], 0, 3);
 
 		GameHost.InFreshGame(typeof(SignInTests), nameof(SecondStart), GameHost.Folder);
 	}
@@ -38,5 +41,6 @@ public class SignInTests
 		Assert.Equal(ESceneID.EScene_Home, GameHost.Scene);
 		Assert.Equal("PLAYER", NetMng.GetByteToString(DataMng.m_UserInfo.sNickname));
 		Assert.NotNull(GameHost.Find("MenuIcon/menu_career_n"));
+		Assert.Equal(1, DataMng.GetItemMng().GetMyHavingCarList().GetCount());
 	}
 }

@@ -215,7 +215,7 @@ public class LocalUserData_V1_3 : LocalUserData
 		
 		int iArrCnt = 0;			
 		int i = 0;
-		for(; i < btData.Length; i += iEachSize) {			
+		for(; i + iEachSize <= btData.Length; i += iEachSize) {			
 			NetObject.memcpy(ref btEachData, btData, i, iEachSize);
 			TempArr[iArrCnt] = NetMng.GetByteToStruct(new EfCarInfo_V1_2(), btEachData) as EfCarInfo_V1_2;
 			

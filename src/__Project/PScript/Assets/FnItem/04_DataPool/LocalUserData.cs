@@ -168,7 +168,7 @@ public class LocalUserData
 		
 		int iArrCnt = 0;	
 		int i = 0;
-		for(; i < btData.Length; i += iEachSize) {			
+		for(; i + iEachSize <= btData.Length; i += iEachSize) {			
 			NetObject.memcpy(ref btEachData, btData, i, iEachSize);
 			m_ArrCarInfo[iArrCnt] = NetMng.GetByteToStruct(new EfCarInfo(), btEachData) as EfCarInfo;
 			
@@ -235,7 +235,7 @@ public class LocalUserData
 		
 		int iArrCnt = 0;	
 		int i = 0;
-		for(; i < btData.Length; i += iEachSize)
+		for(; i + iEachSize <= btData.Length; i += iEachSize)
 		{			
 			NetObject.memcpy(ref btEachData, btData, i, iEachSize);
 			EfNormalItemInfo itemInfo = NetMng.GetByteToStruct(new EfNormalItemInfo(), btEachData) as EfNormalItemInfo;
