@@ -246,6 +246,8 @@ public	class	PlayerPosGUI : MonoBehaviour {
 						m_retPos.height =  m_vec2PosMaxSize.y - m_vec2PosMinSize.y * m_BackPlayerList[i].OffSetDistacne;
 						m_retPos.y =  m_iTempHeight - m_retPos.height;
 					}
+					else
+						continue;
 					
 					
 					//오른쪽 왼쪽 계산
