@@ -429,12 +429,11 @@ internal class SceneHome : SceneRoot
 
     public void AskForLogin(uint iCharIndex)
     {
-        object oUserObj = GetUserList(iCharIndex);
-        if (oUserObj == null)
+        GS_ST.EfUserCommonInfo oUserInfo = GetUserList(iCharIndex) as GS_ST.EfUserCommonInfo;
+        if (oUserInfo == null)
         {
             return;
         }
-        GS_ST.EfUserCommonInfo oUserInfo = (GS_ST.EfUserCommonInfo)oUserObj;
 
         // ·Î±×ÀÎ ÆÐÅ¶À» º¸³½´Ù.
         GS_ST.CG_Login Login = new GS_ST.CG_Login();
