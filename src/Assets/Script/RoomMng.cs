@@ -113,6 +113,8 @@ public class RoomMng
         m_bAskingCreate = true;
 
 		GS_ST.CG_IPhoneCreateRoom oCreateRoom = new GS_ST.CG_IPhoneCreateRoom();
+        oCreateRoom.btGameName = NetMng.GetStringToByte(strRoomName, oCreateRoom.btGameName.Length);
+        oCreateRoom.btGamePassword = NetMng.GetStringToByte(strPassWd, oCreateRoom.btGamePassword.Length);
         oCreateRoom.btGameType = (byte)eGameType;
         oCreateRoom.btGameMode = (byte)eGameMode;
         oCreateRoom.btMatchType = (byte)ebtMatchType;

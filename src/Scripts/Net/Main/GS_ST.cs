@@ -236,6 +236,10 @@ namespace GS_ST
 		public byte		btMaxUser;
 		public ushort	uiCareerStage;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=31)]
+		public byte[] btGameName = new byte[31];
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=11)]
+		public byte[] btGamePassword = new byte[11];
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=31)]
 		public byte[] sSerialNumberA = new byte[31];
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=31)]
 		public byte[] sSerialNumberB = new byte[31];

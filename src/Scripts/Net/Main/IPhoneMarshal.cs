@@ -6,6 +6,7 @@ using System.Reflection;
 
 // Struct <-> Byte without Marshal (iPhone)
 // Fields in declaration order (base class first), packed, little-endian, bool as 1 byte,
+// char and string as BinaryWriter writes them (UTF-8, a string after its length),
 // arrays by their live length, nested classes and structs in place.
 public class IPhoneMarshal
 {
@@ -98,6 +99,8 @@ public class IPhoneMarshal
 			case TypeCode.UInt64:	Writer.Write(Convert.ToUInt64(value)); break;
 			case TypeCode.Single:	Writer.Write(Convert.ToSingle(value)); break;
 			case TypeCode.Double:	Writer.Write(Convert.ToDouble(value)); break;
+			case TypeCode.Char:		Writer.Write(Convert.ToChar(value)); break;
+			case TypeCode.String:	Writer.Write(Convert.ToString(value)); break;
 			default:
 				foreach (FieldAccess Field in GetFields(value.GetType()))
 					WriteValue(Writer, Field.m_FieldType, Field.m_Get(value));
@@ -134,6 +137,8 @@ public class IPhoneMarshal
 			case TypeCode.UInt64:	return Reader.ReadUInt64();
 			case TypeCode.Single:	return Reader.ReadSingle();
 			case TypeCode.Double:	return Reader.ReadDouble();
+			case TypeCode.Char:		return Reader.ReadChar();
+			case TypeCode.String:	return Reader.ReadString();
 			default:
 				ReadObject(Reader, value);
 				return value;
